@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class InstantiateMusic : MonoBehaviour {
+
+	public GameObject MusicMan;
+	void Awake ()
+	{
+		// Creates a new music object every time this component wakes.
+		Instantiate (MusicMan);
+	}
+}
