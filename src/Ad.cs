@@ -159,14 +159,27 @@ public class Ad : MonoBehaviour {
     }
 
     public void RequestBanner_Now() {
+        if(PlayerPrefs.GetInt("Purchase_No_Ads", 0) == 0) {
+            LogManager.AddLog("Requesting Banner");
+            banner = GoogleMobileAd.CreateAdBanner();
+        }
     }
 
     static public bool isBannerShowing;
 
     static public GoogleMobileAdBanner banner;
     static public void Show_Banner() {
+        // Nothing shows before the banner has loaded, nor after the no-ads purchase.
+        if(PlayerPrefs.GetInt("Purchase_No_Ads", 0) == 0 && banner != null && banner.IsLoaded) {
+            banner.Show();
+            isBannerShowing = true;
+        }
     }
 
     static public void Hide_Banner() {
+        if(banner != null) {
+            banner.Hide();
+        }
+        isBannerShowing = false;
     }
 }

@@ -47,6 +47,9 @@ public class LogManager : MonoBehaviour {
     }
 
     public void ClearLogs() {
+        if (TLog) {
+            TLog.text = string.Empty;
+        }
     }
 
 }

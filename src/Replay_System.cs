@@ -24,10 +24,21 @@ public class Replay_System : MonoBehaviour {
 	public GameObject Canvas_Replay;
 
 	void Start () {
+		Frame_Delay = 1f / Frame_Rate;
+		replayStatus = Replay_Status.NotActive;
+		Canvas_Replay.SetActive (false);
 	}
 	void Update () {
+		// Eases towards the frame that Play_Replay_Now set last.
+		if (replayStatus == Replay_Status.Playing) {
+			Cam.position = Vector3.Lerp (Cam.position, Target_Cam_Pos, Delta_Multiplayer * Time.deltaTime);
+			Cam.rotation = Quaternion.Lerp (Cam.rotation, Target_Cam_Rotation, Delta_Multiplayer * Time.deltaTime);
+			Ball.rotation = Quaternion.Lerp (Ball.rotation, Target_Ball_Rotation, Delta_Multiplayer * Time.deltaTime);
+		}
 	}
 	public void Start_Recording_Replay(){
+		replayStatus = Replay_Status.Recording;
+		Store_Replay_Data ();
 	}
 	/// <summary>
 	/// Keeps at most 1000 frames; past that it still reschedules but stores nothing.
@@ -45,6 +56,14 @@ public class Replay_System : MonoBehaviour {
 		}
 	}
 	public void Stop_Recording_Replay(){
+		// Without a recording (e.g. a hole in one) there is nothing to play.
+		if (replayStatus != Replay_Status.Recording) {
+			return;
+		}
+		replayStatus = Replay_Status.RecordingStopped;
+		CancelInvoke ("Store_Replay_Data");
+		Max_Frames = Num_frames;
+		Prepare_Replay ();
 	}
 	/// <summary>
 	/// Hands the ball to the camera and freezes its physics so playback alone moves it.
