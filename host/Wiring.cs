@@ -71,9 +71,11 @@ public static class Wiring
 		if (typeof (Component).IsAssignableFrom (type)) {
 			Component named = scene.Where (g => g.name == name).Select (g => g.GetComponent (type)).FirstOrDefault (x => x != null);
 			if (named != null) return named;
-			Component[] all = scene.SelectMany (g => g.GetComponents (type)).ToArray ();
-			if (all.Length == 1) return all[0];
-			if (type.Assembly != typeof (Component).Assembly || type.IsAbstract) return null;
+			if (type.Assembly != typeof (Component).Assembly) {
+				Component[] all = scene.SelectMany (g => g.GetComponents (type)).ToArray ();
+				return all.Length == 1 ? all[0] : null;
+			}
+			if (type.IsAbstract) return null;
 			return Placeholder (name, owner, scene, type).GetComponent (type);
 		}
 		if (type.IsClass && type.IsSerializable && type.Namespace == null && type.GetConstructor (Type.EmptyTypes) != null) return Activator.CreateInstance (type);

@@ -8,9 +8,6 @@ public class BringPanelInFront : MonoBehaviour
 	// Use this for initialization
 	void Awake ()
     {
-        // Disabled in Awake, yet Unity still calls Start once, so the reparent below runs a single
-        // time.
-        enabled = false;
     }
 
     // Use this for initialization

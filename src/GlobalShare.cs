@@ -67,11 +67,9 @@ public class GlobalShare
     /// </summary>
     public void Share_Screenshot() {
         if (!Application.isEditor) {
-            // The file holds PNG data even though its name ends in .jpg and the intent type is
-            // image/jpeg.
             byte[] bytes = screenTexture.EncodeToPNG();
 
-            destination = Application.persistentDataPath + "/screencapture.jpg";
+            destination = Application.persistentDataPath + "/screencapture.png";
 
             File.WriteAllBytes(destination, bytes);
 
@@ -93,7 +91,7 @@ public class GlobalShare
         AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("parse", "file://" + destination);
         intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
 
-        intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+        intentObject.Call<AndroidJavaObject>("setType", "image/png");
         AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
         currentActivity.Call("startActivity", intentObject);

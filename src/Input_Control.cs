@@ -465,13 +465,8 @@ public class Input_Control : MonoBehaviour {
 					SwipeTargetPos.x = Mathf.MoveTowards (SwipeTargetPos.x, SwipeCurrentPos.x, LerpSpeed * Time.deltaTime * (-SwipeDistanceH));
 				}
 
-				// Only the positive side is clamped; a leftward gap is not limited by
-				// SwipeDistanceHMax.
-				SwipeDistanceH = SwipeCurrentPos.x - SwipeTargetPos.x;
-				if(SwipeDistanceH > SwipeDistanceHMax)
-				{
-					SwipeDistanceH = SwipeDistanceHMax;
-				}
+				// Both sides are clamped to SwipeDistanceHMax.
+				SwipeDistanceH = Mathf.Clamp (SwipeCurrentPos.x - SwipeTargetPos.x, -SwipeDistanceHMax, SwipeDistanceHMax);
 				if (SwipeDistanceH > MinSwipeH)
 				{										// Rotate Right 
 					temp.y = temp.y + Rotation_Sensitivity * Time.deltaTime * (SwipeDistanceH * 0.5f);
@@ -492,10 +487,7 @@ public class Input_Control : MonoBehaviour {
 					{
 						SwipeTargetPos.y = Mathf.MoveTowards (SwipeTargetPos.y, SwipeCurrentPos.y, LerpSpeed * Time.deltaTime * (-SwipeDistanceV));
 					}
-					if(SwipeDistanceV > SwipeDistanceVMax)
-					{
-						SwipeDistanceV = SwipeDistanceVMax;
-					}
+					SwipeDistanceV = Mathf.Clamp (SwipeDistanceV, -SwipeDistanceVMax, SwipeDistanceVMax);
 
 					if (SwipeDistanceV > MinSwipeV)
 					{											// Rotate Up 
@@ -827,9 +819,8 @@ public class Input_Control : MonoBehaviour {
 			}
 			else
 			{
-				// Vector3.zero scaled is still zero, so the output marker moves to the world
-				// origin, not far away.
-				OutputVector.position = Vector3.zero * 1000f;
+				// The output marker is moved far out of the way.
+				OutputVector.position = Vector3.one * 1000f;
 				LR.SetPosition (0, BallVector.position);
 				LR.SetPosition (1, BallVector.position + (BallVector.forward * GuidedLineMin));
 				LR.SetPosition (2, BallVector.position + (BallVector.forward * GuidedLineMin));

@@ -74,7 +74,7 @@ public class Loading_Manager : MonoBehaviour {
 	/// </summary>
 	public void Show_Skippable_Video_Ad ()
 	{
-		if (PlayerPrefs.GetInt ("Purchase_No_Ads", 0) == 0 && Advertisement.IsReady ("video"))
+		if (Advertisement.IsReady ("video"))
 		{
 			LogManager.AddLog ("Showing Skippable Video Ad");
 			BlackVideoAd.SetActive (true);

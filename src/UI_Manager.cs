@@ -359,16 +359,12 @@ public class UI_Manager : MonoBehaviour
 							T_Elapsed += Time.deltaTime;
 							T_Remaining -= Time.deltaTime;
 						}
-					} else {
-						// StartTime is cleared so later frames stop counting.
-						// Open_Panel_Level_Failed is still called each frame while T_Remaining
-						// stays at or below zero.
+					} else if (StartTime) {
+						// StartTime is cleared so later frames stop counting and the level fails once.
 						StartTime = false;
 						Open_Panel_Level_Failed ();
 					}				
-					// Shown time can read slightly below zero on the failing frame, since the last
-					// subtraction is not clamped.
-					T_Shots_Left.text = "Time : " + ConvertTimeIntoTimeFormat (T_Remaining);
+					T_Shots_Left.text = "Time : " + ConvertTimeIntoTimeFormat (Mathf.Max (T_Remaining, 0f));
 				} else {
 					// With the golden ball there is no limit, but elapsed time still runs so a
 					// best time can be recorded.
@@ -780,9 +776,8 @@ public class UI_Manager : MonoBehaviour
 		IC.TouchAreaOut ();
 
 
-		// && binds tighter than ||, so a stored "maybe" reopens the prompt even with no
-		// connection. Only "none" waits for the internet check.
-		if (HasInternetConnection && PlayerPrefs.GetString ("Rating_Response", "none") == "none" || PlayerPrefs.GetString ("Rating_Response", "none") == "maybe") {
+		// The prompt needs the internet check for both "none" and a stored "maybe".
+		if (HasInternetConnection && (PlayerPrefs.GetString ("Rating_Response", "none") == "none" || PlayerPrefs.GetString ("Rating_Response", "none") == "maybe")) {
 
 			// Each prompt level has its own saved flag, so the popup shows at most once per level.
 			// Any other answer ("done", "deny") falls through to the banner.
