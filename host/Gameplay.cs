@@ -64,6 +64,7 @@ public static class Gameplay
 
 		// What the inspector would hold: the references the code shares under other names, and
 		// the numbers the jobs need.
+		camera.GetComponent<Start_Game> ().MagnetPrefab = Resources.Load<GameObject> ("Magnet");
 		Input_Control ic = cam_ui.GetComponent<Input_Control> ();
 		ic.SwipeCamera = camera.GetComponent<Camera> ();
 		ic.ExtraShotsPrompt = prompt;

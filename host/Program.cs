@@ -18,7 +18,7 @@ public static class Program
 		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
 		Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
 		Start ();
-		Engine.Frames (10);
+		for (int i = 0; i < 600 && UnityEngine.SceneManagement.SceneManager.GetActiveScene ().buildIndex != 1; i++) Engine.Frame ();
 		string line;
 		while (!Engine.Quit_Requested && (line = Console.ReadLine ()) != null) {
 			if (line.Trim ().Length == 0 || line.TrimStart ().StartsWith ("#")) continue;
@@ -150,8 +150,14 @@ public static class Program
 	static void Walk (string path, out object owner, out MemberInfo member)
 	{
 		string[] parts = path.Split ('.');
-		Type type = Find_Type (parts[0]);
-		owner = Target (type);
+		int colon = parts[0].IndexOf (':');
+		Type type = Find_Type (parts[0].Substring (colon + 1));
+		if (colon < 0) owner = Target (type);
+		else {
+			GameObject go = Scene_Objects ().FirstOrDefault (g => g.name == parts[0].Substring (0, colon));
+			owner = go == null ? null : go.GetComponent (type);
+			if (owner == null) throw new ArgumentException ("no " + type.Name + " on a scene object " + parts[0].Substring (0, colon));
+		}
 		member = null;
 		for (int i = 1; i < parts.Length; i++) {
 			if (member != null) {

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// The Resources: Track_1…Track_150 and BestRecord. Every track is the same straight lane: the ball
+/// The Resources: Track_1…Track_150, BestRecord and the blank prefabs (music, environment, magnet). Every track is the same straight lane: the ball
 /// starts at the origin (scene 3), the goal is 10 ahead, a wall on layer 9 stands to the right for
 /// the laser's bounce, and the walkthrough spline runs above the lane through two camera points.
 /// </summary>
@@ -19,6 +19,9 @@ public static class Tracks
 			Engine.Register_Resource ("Track_" + level, () => Track (level));
 		}
 		Engine.Register_Resource ("BestRecord", () => Wiring.Make ("BestRecord", typeof (ParticleSystem)));
+		Engine.Register_Resource ("Music", () => Wiring.Make ("Music", typeof (AudioSource), typeof (DontDestroy_OnLOad)));
+		Engine.Register_Resource ("Environment", () => Wiring.Make ("Environment", typeof (MeshRenderer)));
+		Engine.Register_Resource ("Magnet", () => Wiring.Make ("Magnet"));
 	}
 
 	static GameObject Track (int level)

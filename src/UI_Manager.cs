@@ -360,9 +360,10 @@ public class UI_Manager : MonoBehaviour
 							T_Remaining -= Time.deltaTime;
 						}
 					} else if (StartTime) {
-						// StartTime is cleared so later frames stop counting and the level fails once.
-						StartTime = false;
+						// StartTime is cleared after the panel's input release, which restarts it, so
+						// later frames stop counting and the level fails once.
 						Open_Panel_Level_Failed ();
+						StartTime = false;
 					}				
 					T_Shots_Left.text = "Time : " + ConvertTimeIntoTimeFormat (Mathf.Max (T_Remaining, 0f));
 				} else {

@@ -93,6 +93,8 @@ namespace UnityEngine
 		{
 			Time.unscaledDeltaTime = dt;
 			Time.deltaTime = dt * Time.timeScale;
+			// Keys released since the last frame are up during this one, as in Unity.
+			Input.End_Frame ();
 			if (pending_scene >= 0) {
 				int index = pending_scene;
 				pending_scene = -1;
@@ -128,7 +130,6 @@ namespace UnityEngine
 				pending_destroy.Remove (d);
 				if (d.Key) Destroy_Now (d.Key);
 			}
-			Input.End_Frame ();
 		}
 
 		public static void Frames (int count) { for (int i = 0; i < count && !Quit_Requested; i++) Frame (); }
