@@ -24,17 +24,21 @@ public static class Gameplay
 		GameObject fall = Wiring.Tagged ("Fall_Detector", Make ("Fall_Detector"));
 		fall.transform.position = new Vector3 (0f, -5f, 0f);
 		GameObject camera = Wiring.Tagged ("MainCamera", Make ("Main Camera", typeof (Camera), typeof (Replay_System), typeof (BlockingProperties), typeof (Start_Game)));
+		// The play camera rides the follower; level 1 keeps it there (Camera_Animation).
+		camera.transform.SetParent (follower.transform, false);
 		GameObject walkthrough = Make ("Walkthrough_Camera", typeof (Rigidbody), typeof (SphereCollider), typeof (SplineAnimator), typeof (Check_Cam_Path), typeof (Walkthrough_Speed_Controller), typeof (Set_Cam_Angle));
 		walkthrough.GetComponent<Rigidbody> ().isKinematic = true;
 		GameObject track = Make ("Enable_Track", typeof (Enable_Track));
 
-		GameObject cam_ui = Wiring.Tagged ("Cam_UI", Make ("Cam_UI", typeof (UI_Manager), typeof (Input_Control), typeof (Instruction_Manager), typeof (Camera_Animation), typeof (Extra_Tracking), typeof (AnalyticsCode), typeof (Ring_Animation), typeof (GlobalShare), typeof (TimeTrial_Test)));
+		GameObject cam_ui = Wiring.Tagged ("Cam_UI", Make ("Cam_UI", typeof (Camera), typeof (UI_Manager), typeof (Input_Control), typeof (Instruction_Manager), typeof (Camera_Animation), typeof (Extra_Tracking), typeof (AnalyticsCode), typeof (GlobalShare), typeof (TimeTrial_Test)));
 		foreach (string name in new[] { "C_Overlay", "C_ButtonsHorizontal", "C_ButtonsVertical", "C_SwipeHorizontal", "C_SwipeVertical", "C_Shoot", "C_Swipe", "C_Powerups" })
 			Wiring.Make (name, cam_ui.transform, typeof (Canvas), typeof (GraphicRaycaster));
 		cam_ui.transform.Find ("C_Overlay").gameObject.AddComponent<FadeOutOverlay> ();
 		Wiring.Make ("PopupFirstControls", cam_ui.transform, typeof (CanvasGroup), typeof (GraphicRaycaster), typeof (FadeOutCanvasGroup));
 		Wiring.Make ("Audio_Hit", cam_ui.transform, typeof (AudioSource)).SetActive (false);
 		GameObject prompt = Wiring.Make ("ExtraShotsPrompt", cam_ui.transform);
+		// Hidden until the extra-shots offer shows it.
+		prompt.SetActive (false);
 		Wiring.Make ("Shine", cam_ui.transform, typeof (ShineScript));
 		GameObject output = Make ("OutputVector", typeof (SphereCollider));
 		Wiring.Make ("EndVector", output.transform);
@@ -46,8 +50,10 @@ public static class Gameplay
 			Wiring.Make (t.Name, powerups.transform, t, typeof (CanvasGroup));
 		PowerUp_Controller.Powerups[] kinds = { PowerUp_Controller.Powerups.Laser, PowerUp_Controller.Powerups.Jump, PowerUp_Controller.Powerups.Stop };
 		for (int i = 0; i < 3; i++) {
-			PurchasePowerups buy = Wiring.Make ("PP_" + (i + 1), powerups.transform, typeof (PurchasePowerups)).GetComponent<PurchasePowerups> ();
+			PurchasePowerups buy = Wiring.Make ("PP_" + (i + 1), powerups.transform, typeof (PurchasePowerups), typeof (CanvasGroup)).GetComponent<PurchasePowerups> ();
 			buy.PowerUp = buy.DefaultPowerup = kinds[i];
+			// Each buy button dims on its own (the wiring step would share one "CG" by name).
+			buy.CG = buy.GetComponent<CanvasGroup> ();
 		}
 
 		GameObject ads = Make ("Rewarded_Videos", typeof (VideoAd_For_ExtraShots), typeof (VideoAd_For_ExtraTime), typeof (VideoAd_For_ContinueWith), typeof (VideoAd_For_ContinueWith_Time), typeof (VideoAd_For_DoubleReward));
@@ -59,14 +65,16 @@ public static class Gameplay
 		GameObject blocking = Make ("Blocking_Prevention", typeof (Blocking_Prevention));
 		GameObject settings = Make ("Settings", typeof (SettingsCanvas), typeof (SettingsManager));
 		Make ("Particles", typeof (ParticleSystem), typeof (ParticleAmountIncreaser));
-		roots.AddRange (new[] { output, hit, ball, follower, vector, fall, camera, walkthrough, track, cam_ui, powerups, ads, booster, blocking, settings });
+		roots.AddRange (new[] { output, hit, ball, follower, vector, fall, walkthrough, track, cam_ui, powerups, ads, booster, blocking, settings });
 		roots.Add (GameObject.Find ("Particles"));
 
 		// What the inspector would hold: the references the code shares under other names, and
 		// the numbers the jobs need.
 		camera.GetComponent<Start_Game> ().MagnetPrefab = Resources.Load<GameObject> ("Magnet");
 		Input_Control ic = cam_ui.GetComponent<Input_Control> ();
-		ic.SwipeCamera = camera.GetComponent<Camera> ();
+		// Swipes are read on the UI camera, orthographic as UI cameras are.
+		ic.SwipeCamera = cam_ui.GetComponent<Camera> ();
+		ic.SwipeCamera.orthographic = true;
 		ic.ExtraShotsPrompt = prompt;
 		ads.GetComponent<VideoAd_For_ExtraShots> ().Popup = prompt;
 		ic.FM = ForceMode.VelocityChange;
@@ -130,11 +138,59 @@ public static class Gameplay
 			buy.PJS = jump;
 			buy.PSS = stop;
 		}
-		Ring_Animation ring = cam_ui.GetComponent<Ring_Animation> ();
+		// The ring pulses on its own image beside the player's controls (not on the UI's root).
+		Ring_Animation ring = Wiring.Make ("Ring", cam_ui.transform, typeof (Image), typeof (Ring_Animation)).GetComponent<Ring_Animation> ();
+		ring.Im = ring.GetComponent<Image> ();
+		ring.Im2 = Wiring.Make ("Ring_Inner", ring.transform, typeof (Image)).GetComponent<Image> ();
+		ring.MainObj = ring.transform;
+		(ring.PosLeft = Wiring.Make ("Ring_PosLeft", cam_ui.transform).transform).localPosition = new Vector3 (-200f, 0f, 0f);
+		(ring.PosRight = Wiring.Make ("Ring_PosRight", cam_ui.transform).transform).localPosition = new Vector3 (200f, 0f, 0f);
 		ring.LifeSpan = 1f;
 		ring.SpeedScale = ring.SpeedColor = 2f;
 		ring.MaxScale = 2f;
 		ring.ScaleDefault = 1f;
+		Helpers (roots, cam_ui, follower, blocking);
 		Wiring.Wire (roots);
+		// Left empty in the inspector: the booster takes the ball's body on its first hit.
+		booster.GetComponent<Detect_Ball> ().RB = null;
+		foreach (Slider s in new[] { ic.SliderLeft, ic.SliderRight }) {
+			FakeSliderFill fill = s.gameObject.AddComponent<FakeSliderFill> ();
+			fill.powerSlider = s;
+			fill.fakeFillImage = Wiring.Make ("FakeFill", s.transform, typeof (Image)).GetComponent<Image> ();
+		}
+	}
+
+	/// <summary>Jobs 19 and 24: occluders before the ball, the fades, the front panel, a rail, the environment.</summary>
+	static void Helpers (List<GameObject> roots, GameObject cam_ui, GameObject follower, GameObject blocking)
+	{
+		// The check looks from the ball (the follower) back at the camera, 2 up and 5 behind it.
+		blocking.transform.SetParent (follower.transform, false);
+		roots.Remove (blocking);
+		GameObject tree = Make ("Tree", typeof (BoxCollider), typeof (MeshRenderer));
+		tree.transform.position = new Vector3 (0f, 1f, -2.5f);
+		GameObject fence = Make ("Fence", typeof (BoxCollider), typeof (AssociateObjects));
+		fence.transform.position = new Vector3 (0f, 1.5f, -4f);
+		fence.GetComponent<AssociateObjects> ().TargetRenderer = Wiring.Make ("Fence_Mesh", fence.transform, typeof (MeshRenderer)).GetComponent<MeshRenderer> ();
+		Transform popup = cam_ui.transform.Find ("PopupFirstControls");
+		FadeOutCanvasGroup fade = popup.GetComponent<FadeOutCanvasGroup> ();
+		fade.CG = popup.GetComponent<CanvasGroup> ();
+		fade.Speed = 0.5f;
+		GameObject overlay = cam_ui.transform.Find ("C_Overlay").gameObject;
+		FadeOutOverlay shade = overlay.GetComponent<FadeOutOverlay> ();
+		shade.Im = overlay.AddComponent<Image> ();
+		shade.Im.color = new Color (0f, 0f, 0f, 0.7f);
+		shade.ColTrance = Color.clear;
+		shade.Speed = 2f;
+		BringPanelInFront front = Make ("PanelInFront", typeof (BringPanelInFront)).GetComponent<BringPanelInFront> ();
+		front.Obj = popup;
+		front.Target = cam_ui.transform;
+		GameObject rail = Make ("Rail", typeof (Spline));
+		foreach (float z in new[] { 0f, 10f }) Wiring.Make ("Node", rail.transform).transform.position = new Vector3 (20f, 0f, z);
+		GameObject rider = Make ("Rail_Rider", typeof (Rigidbody), typeof (SplineAnimatorGravity));
+		rider.transform.position = new Vector3 (21f, 0f, 5f);
+		rider.GetComponent<SplineAnimatorGravity> ().spline = rail.GetComponent<Spline> ();
+		GameObject env = Make ("Environment_Loader", typeof (Instantiate_Environment));
+		env.GetComponent<Instantiate_Environment> ().Env = Resources.Load<GameObject> ("Environment");
+		roots.AddRange (new[] { tree, fence, front.gameObject, rail, rider, env });
 	}
 }

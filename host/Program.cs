@@ -111,7 +111,8 @@ public static class Program
 
 	static GameObject[] Scene_Objects ()
 	{
-		return Resources_Free (UnityEngine.Object.FindObjectsOfType<Transform> ().Select (t => t.root.gameObject).Distinct ()).ToArray ();
+		return Resources_Free (UnityEngine.Object.FindObjectsOfType<Transform> ().Select (t => t.root.gameObject)
+			.Concat (UnityEngine.SceneManagement.SceneManager.GetActiveScene ().GetRootGameObjects ()).Distinct ()).ToArray ();
 	}
 
 	static System.Collections.Generic.IEnumerable<GameObject> Resources_Free (System.Collections.Generic.IEnumerable<GameObject> roots)
@@ -187,6 +188,13 @@ public static class Program
 		object value = Parse (type, text);
 		if (member is FieldInfo) ((FieldInfo)member).SetValue (owner, value); else ((PropertyInfo)member).SetValue (owner, value);
 		Console.WriteLine (path + " = " + Show (Read (member, owner)));
+		// A member of a struct (transform.position.y) was set on a copy: the copy goes back to its holder.
+		for (string p = path; owner != null && owner.GetType ().IsValueType; ) {
+			value = owner;
+			p = p.Substring (0, p.LastIndexOf ('.'));
+			Walk (p, out owner, out member);
+			if (member is FieldInfo) ((FieldInfo)member).SetValue (owner, value); else ((PropertyInfo)member).SetValue (owner, value);
+		}
 	}
 
 	static object Parse (Type type, string text)
@@ -195,6 +203,15 @@ public static class Program
 		if (type == typeof (bool)) return bool.Parse (text);
 		if (type.IsEnum) return Enum.Parse (type, text, true);
 		if (type.IsPrimitive) return Convert.ChangeType (text, type, CultureInfo.InvariantCulture);
+		// A list or array: comma-separated values (scene objects' names), none for an empty one.
+		Type item = type.IsArray ? type.GetElementType () : type.IsGenericType && type.GetGenericTypeDefinition () == typeof (System.Collections.Generic.List<>) ? type.GetGenericArguments ()[0] : null;
+		if (item != null) {
+			object[] values = text.Split (',').Select (s => s.Trim ()).Where (s => s.Length > 0).Select (s => Parse (item, s)).ToArray ();
+			Array items = Array.CreateInstance (item, values.Length);
+			Array.Copy (values, items, values.Length);
+			return type.IsArray ? items : Activator.CreateInstance (type, items);
+		}
+		if (type == typeof (Material)) return new Material ((Shader)null) { name = text };
 		if (type == typeof (GameObject) || typeof (Component).IsAssignableFrom (type)) {
 			GameObject go = Scene_Objects ().FirstOrDefault (g => g.name == text);
 			if (go == null) throw new ArgumentException ("no scene object " + text);
@@ -209,7 +226,7 @@ public static class Program
 		if (value is UnityEngine.Object && !(UnityEngine.Object)value) return "null";
 		if (value is GameObject) return ((GameObject)value).name + (((GameObject)value).activeSelf ? " (active)" : " (inactive)");
 		if (value is string) return "\"" + value + "\"";
-		if (value is IEnumerable && !(value is string)) return "[" + string.Join (", ", ((IEnumerable)value).Cast<object> ().Select (Show)) + "]";
+		if (value is IEnumerable && !(value is string) && !(value is Transform)) return "[" + string.Join (", ", ((IEnumerable)value).Cast<object> ().Select (Show)) + "]";
 		return value == null ? "null" : Convert.ToString (value, CultureInfo.InvariantCulture);
 	}
 
@@ -228,7 +245,7 @@ public static class Program
 		GameObject go = new GameObject (words[0]);
 		if (tag != null) go.tag = tag;
 		foreach (Type t in types) go.AddComponent (t);
+		// No frame here: as in the editor, fields are set before the next frame runs Start.
 		Console.WriteLine ("made " + words[0] + (tag != null ? " [" + tag + "]" : "") + (types.Count > 0 ? " with " + string.Join (", ", types.Select (t => t.Name)) : ""));
-		Engine.Frame ();
 	}
 }

@@ -125,6 +125,8 @@ public static class Scenes
 		bob.speed = 2f;
 		Make ("Menu_Background", c, typeof (MeshRenderer), typeof (TilingAnimation)).GetComponent<TilingAnimation> ().Speed = 1f;
 		roots.Add (canvas);
+		roots.Add (Make ("Menu_Camera", null, typeof (Camera), typeof (Camera_Rotation)));
+		roots[roots.Count - 1].GetComponent<Camera_Rotation> ().Speed = 5f;
 		roots.Add (Make ("Detect_Exit_Button", null, typeof (Detect_Exit_Button)));
 		roots.Add (Make ("ActivateAdMobRewarded", null, typeof (ActivateAdMobRewarded)));
 		roots.Add (Daily_Reward (c));

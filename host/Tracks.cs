@@ -20,7 +20,7 @@ public static class Tracks
 		}
 		Engine.Register_Resource ("BestRecord", () => Wiring.Make ("BestRecord", typeof (ParticleSystem)));
 		Engine.Register_Resource ("Music", () => Wiring.Make ("Music", typeof (AudioSource), typeof (DontDestroy_OnLOad)));
-		Engine.Register_Resource ("Environment", () => Wiring.Make ("Environment", typeof (MeshRenderer)));
+		Engine.Register_Resource ("Environment", () => Wiring.Make ("Environment", typeof (MeshRenderer), typeof (DontDestroy_OnLOad)));
 		Engine.Register_Resource ("Magnet", () => Wiring.Make ("Magnet"));
 	}
 

@@ -41,8 +41,9 @@ namespace UnityEngine
 
 		public override string ToString() => description;
 
+		// A Java string (a static field such as Intent.ACTION_SEND) is named for what was asked: no device holds its value.
 		static T Result<T>(string description) =>
-			typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(description, true) : default(T);
+			typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(description, true) : typeof(T) == typeof(string) ? (T)(object)description : default(T);
 
 		static string Args(object[] args) => args == null ? "" : string.Join(", ", args.Select(a =>
 			a == null ? "null" : a is string s ? "\"" + s + "\"" : Convert.ToString(a, CultureInfo.InvariantCulture)));

@@ -8,12 +8,14 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float fieldOfView = 60f;
+		public bool orthographic;
+		public float orthographicSize = 5f;
 		public static Camera main { get { GameObject g = GameObject.FindWithTag ("MainCamera"); return g ? g.GetComponent<Camera> () : null; } }
 
-		/// <summary>A screen point (pixels) to the world at z's distance along the view, for a perspective camera.</summary>
+		/// <summary>A screen point (pixels) to the world at z's distance along the view; an orthographic camera's view is orthographicSize high whatever z.</summary>
 		public Vector3 ScreenToWorldPoint (Vector3 position)
 		{
-			float half_h = Mathf.Tan (fieldOfView * 0.5f * Mathf.Deg2Rad) * position.z, half_w = half_h * Screen.width / Screen.height;
+			float half_h = orthographic ? orthographicSize : Mathf.Tan (fieldOfView * 0.5f * Mathf.Deg2Rad) * position.z, half_w = half_h * Screen.width / Screen.height;
 			Vector3 local = new Vector3 ((position.x / Screen.width * 2f - 1f) * half_w, (position.y / Screen.height * 2f - 1f) * half_h, position.z);
 			return transform.TransformPoint (new Vector3 (local.x / transform.lossyScale.x, local.y / transform.lossyScale.y, local.z / transform.lossyScale.z));
 		}

@@ -193,6 +193,8 @@ namespace UnityEngine.SceneManagement
 	{
 		public int buildIndex { get; internal set; }
 		public string name { get { return Engine.Scene_Name (buildIndex); } }
+		/// <summary>The scene's root objects, inactive ones too; not those kept by DontDestroyOnLoad.</summary>
+		public GameObject[] GetRootGameObjects () { return System.Linq.Enumerable.ToArray (System.Linq.Enumerable.Where (Engine.Live_Objects (), g => g.transform.parent == null && !g.persistent)); }
 	}
 
 	public enum LoadSceneMode { Single, Additive }
