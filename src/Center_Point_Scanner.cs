@@ -54,9 +54,10 @@ public class Center_Point_Scanner : MonoBehaviour
 
 			transform.Translate (0, 0, Speed * Time.deltaTime);
 
-			if (Physics.Raycast (transform.position, Vector3.down, out H))
+			if (Physics.Raycast (transform.position, Vector3.down, out RaycastHit Hit))
 
 			{
+				H = Hit;
 
 				if (!Edge_Started)
 				{

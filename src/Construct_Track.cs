@@ -64,6 +64,8 @@ public class Construct_Track : MonoBehaviour
 
 			}
 
+			Track_Parent.GetComponent<AssignAndGenerateWalkthroughPath> ().TrackNumber = Track_Number;
+
 			Track_Number++;
 
 			Track_Parent.gameObject.SetActive (false);

@@ -37,6 +37,9 @@ public class Level_Tools_Tests
 		Assert.False (ct.enabled || ct.NextTrack || kept.gameObject.activeSelf);
 		Assert.Equal (new[] { "_Piece", "Piece", "Piece", "_Piece" }, kept.TrackObjs.Select (t => t.name));
 		for (int i = 0; i < 4; i++) Near (new Vector3 (0f, 0f, 4f * i), kept.TrackObjs[i].position);
+		// Each kept track's path tool is numbered after it.
+		Session.Run ("set Construct_Track.NextTrack true", "set Construct_Track.enabled true", "frames 1");
+		Assert.Equal (1, ((GameObject)Session.Get ("Track_1:Transform.gameObject")).GetComponent<AssignAndGenerateWalkthroughPath> ().TrackNumber);
 	}
 
 	[Fact]
@@ -123,6 +126,10 @@ public class Level_Tools_Tests
 		Assert.InRange (c.Start_Point, -3f, -2.89f);
 		Assert.Equal (3f, c.End_Point, 2);
 		Assert.Equal ((c.Start_Point + c.End_Point) / 2f, PlayerPrefs.GetFloat ("X_Middle"), 4);
+		// The start, end and middle markers stand on the ground's top, the end one at the last edge hit.
+		Transform[] markers = Object.FindObjectsOfType<Transform> ().Where (t => t.name == "Marker(Clone)").ToArray ();
+		Assert.Equal (new[] { c.Start_Point, c.End_Point, c.Center_Point }, markers.Select (m => m.position.x));
+		Assert.All (markers, m => Assert.Equal (0.5f, m.position.y, 3));
 		Session.Run ("set Set_My_Position.Set_Position true", "frames 1");
 		Near (new Vector3 (c.Center_Point, 0f, 0f), At ("Middle"));
 	}

@@ -33,6 +33,8 @@ public class Menu_Store_Tests
 		Session.Start ();
 		Loading_Manager lm = Session.Find<Loading_Manager> ();
 		Assert.NotNull (lm);
+		// The menu came after the splash's Duration (1 s) and the load's delay (0.1 s).
+		Assert.InRange (Time.time - Time.timeSinceLevelLoad, 1.1f, 1.15f);
 		foreach (Type t in new[] { typeof (Ad), typeof (AnalyticsManager), typeof (InitDelays), typeof (LogManager) }) Assert.NotNull (lm.GetComponent (t));
 		try {
 			// In test mode the splash waits for the tester's button, then for its Duration (1 s).
@@ -135,7 +137,6 @@ public class Menu_Store_Tests
 		Assert.False (On ("Store_Script.PowerUpPopup"));
 		Session.Run ("click Store_Script.Buy_Laser", "click Store_Script.Buy_Stops", "click Store_Script.Buy_Jump");
 		Assert.Equal (new[] { 0, 1, 1, 1 }, new[] { "Credits", "TotalLasers", "TotalStops", "TotalJumps" }.Select (Int));
-		Assert.Equal ("1", Session.Get ("Store_Script.TextCounterJump.text"));
 		Session.Run ("click Store_Script.OnClick_Settings");
 		Assert.True (On ("SettingsCanvas.Panel_Settings"));
 		Session.Run ("click SettingsCanvas.CloseSettings", "click Store_Script.On_More_Games_Clicked Store", "click Store_Script.Track_VideoAd_Button",
@@ -150,6 +151,7 @@ public class Menu_Store_Tests
 		Assert.False (On ("Main_Menu.Panel_Level_Choice"));
 		To_Scene ("click Main_Menu.Open_Store", 2);
 		Assert.False (On ("Store_Script.PowerUpPopup"));
+		Assert.Equal ("1 1 1", string.Join (" ", new[] { "Laser", "Stops", "Jump" }.Select (p => Session.Get ("Store_Script.TextCounter" + p + ".text"))));
 	}
 
 	[Fact]
