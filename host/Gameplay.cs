@@ -46,8 +46,12 @@ public static class Gameplay
 		Wiring.Make ("HitBallPosition", hit.transform).transform.localPosition = new Vector3 (0f, 0f, 0.5f);
 
 		GameObject powerups = Make ("PowerUp_Controller", typeof (PowerUp_Controller), typeof (Powerup_Laser_InUse), typeof (Powerup_Jump_InUse), typeof (Powerup_Stop_InUse), typeof (NotificationManager));
-		foreach (Type t in new[] { typeof (Powerup_Laser_Selection), typeof (Powerup_Jump_Selection), typeof (Powerup_Stop_Selection) })
-			Wiring.Make (t.Name, powerups.transform, t, typeof (CanvasGroup));
+		// Each power-up button shows its own count and tick (the wiring step would share them by name).
+		foreach (Type t in new[] { typeof (Powerup_Laser_Selection), typeof (Powerup_Jump_Selection), typeof (Powerup_Stop_Selection) }) {
+			Component selection = Wiring.Make (t.Name, powerups.transform, t, typeof (CanvasGroup)).GetComponent (t);
+			t.GetField ("T_Counter").SetValue (selection, Wiring.Make ("T_Counter", selection.transform, typeof (Text)).GetComponent<Text> ());
+			t.GetField ("ImRight").SetValue (selection, Wiring.Make ("ImRight", selection.transform));
+		}
 		PowerUp_Controller.Powerups[] kinds = { PowerUp_Controller.Powerups.Laser, PowerUp_Controller.Powerups.Jump, PowerUp_Controller.Powerups.Stop };
 		for (int i = 0; i < 3; i++) {
 			PurchasePowerups buy = Wiring.Make ("PP_" + (i + 1), powerups.transform, typeof (PurchasePowerups), typeof (CanvasGroup)).GetComponent<PurchasePowerups> ();

@@ -73,7 +73,7 @@ public class Powerup_Jump_Selection : MonoBehaviour {
 			}else{
 				NM.ShowNotification ("Maximum 2 power ups can be selected at a time!");
 			}
-		}else{
+		}else if(JumpState == Powerup_State.Empty){
 			NM.ShowNotification ("Jump power up is empty!");
 		}
 	}

@@ -36,6 +36,9 @@ public class Gameplay_Tests
 		Session.Until (() => UI.Panel_In_Game_UI.activeSelf);
 	}
 
+	/// <summary>A shot with this power on the right-hand slider, the ball left moving.</summary>
+	static void Hit (string power) { Session.Run ("set Input_Control.SliderRight.value " + power, "click Input_Control.OnSliderChange", "click Input_Control.On_Shoot_Click"); }
+
 	static int Count (string name, string key) { return FirebaseAnalytics.Events.Count (e => e.Name == name && e.Parameters.ContainsKey (key)); }
 
 	static void Online () { typeof (UI_Manager).GetField ("HasInternetConnection", BindingFlags.NonPublic | BindingFlags.Instance).SetValue (UI, true); }
@@ -63,9 +66,13 @@ public class Gameplay_Tests
 		}
 		Session.Run ("click Check_Cam_Path.End_Walkthrough");
 		Assert.False (path.SA.enabled);
-		Engine.Frames (130);
+		Vector3 pose = new Vector3 (0f, 2f, -5f);
+		float far = Vector3.Distance (Camera.main.transform.localPosition, pose);
+		Engine.Frames (30);
+		Assert.InRange (Vector3.Distance (Camera.main.transform.localPosition, pose), 0.01f, far * 0.5f);
+		Engine.Frames (100);
 		Assert.Same (GameObject.FindWithTag ("Ball_Follow").transform, Camera.main.transform.parent);
-		Assert.Equal (new Vector3 (0f, 2f, -5f), Camera.main.transform.localPosition);
+		Assert.Equal (pose, Camera.main.transform.localPosition);
 		Assert.True (UI.Panel_In_Game_UI.activeSelf && UI.PopupFirstControls.activeSelf);
 	}
 
@@ -216,7 +223,10 @@ public class Gameplay_Tests
 	public void With_no_shots_left_the_level_fails_once_and_a_video_gives_three_more ()
 	{
 		Play (1);
-		for (int i = 0; i < Tracks.Max_Hits; i++) Session.Shoot (0.1f);
+		for (int i = 1; i < Tracks.Max_Hits; i++) Session.Shoot (0.1f);
+		Hit ("0.1");
+		Engine.Frames (5);
+		Assert.True (UI.Shots_Left == 0 && !UI.Panel_Level_Failed.activeSelf);
 		Engine.Frames (60);
 		Assert.True (UI.Panel_Level_Failed.activeSelf && !UI.Panel_In_Game_UI.activeSelf);
 		Assert.Equal (1, Count ("Level_Result", "Level_Failed"));
@@ -231,25 +241,32 @@ public class Gameplay_Tests
 	[Fact]
 	public void The_time_trial_clock_starts_on_input_is_held_by_the_popup_and_tips_and_keeps_the_best_time ()
 	{
-		Play (1, "Instructions_ButtonsH", 0);
+		Play (1, "Instructions_ButtonsH", 0, "Instructions_SwipeH", 0);
 		Finish ();
 		Go ("click UI_Manager.On_Click_Restart_Play_TimeTrial");
 		Assert.Equal (1, PlayerPrefs.GetInt ("GameMode"));
-		Session.Run ("click Input_Control.RightPressed", "click Input_Control.RightReleased");
+		Session.Run ("click Input_Control.RightPressed", "click Input_Control.RightReleased", "click Instruction_Manager.OnClick_HorizontalButtons");
 		Engine.Frames (60);
 		Assert.Equal (Tracks.Max_Time, UI.T_Remaining);
 		Assert.Equal ("Time : 01 : 00 : 00", UI.T_Shots_Left.text);
-		Session.Run ("click Instruction_Manager.OnClick_HorizontalButtons", "click Input_Control.RightPressed", "click Input_Control.RightReleased");
+		Session.Run ("click Input_Control.RightPressed", "click Input_Control.RightReleased");
 		Engine.Frames (60);
 		float left = UI.T_Remaining;
 		Assert.True (left < Tracks.Max_Time - 0.9f, left.ToString ());
 		Session.Run ("click PowerUp_Controller.OnPopup_Enabled");
 		Engine.Frames (60);
 		Assert.Equal (left, UI.T_Remaining);
-		Session.Run ("click PowerUp_Controller.OnPopup_Disabled");
+		Session.Run ("click PowerUp_Controller.OnPopup_Disabled", "click UI_Manager.On_Click_Pause", "click SettingsManager.OnControlsChanged 1", "click UI_Manager.On_Click_Resume");
+		Assert.True (Session.Find<Instruction_Manager> ().C_SwipeHorizontal.gameObject.activeSelf);
+		left = UI.T_Remaining;
+		Engine.Frames (60);
+		Assert.Equal (left, UI.T_Remaining);
+		Session.Run ("click Instruction_Manager.OnClick_HorizontalSwipe");
+		Engine.Frames (60);
+		Assert.True (UI.T_Remaining < left - 0.9f);
 		Finish ();
 		float best = PlayerPrefs.GetFloat ("Best_Time_1");
-		Assert.True (best > 1f && best < 3f, best.ToString ());
+		Assert.True (best > 2f && best < 4f, best.ToString ());
 	}
 
 	[Fact]
@@ -281,7 +298,7 @@ public class Gameplay_Tests
 	public void Pause_freezes_the_ball_resume_goes_on_and_main_menu_opens_the_level_choice ()
 	{
 		Play (1);
-		Session.Run ("set Input_Control.SliderRight.value 0.3", "click Input_Control.OnSliderChange", "click Input_Control.On_Shoot_Click");
+		Hit ("0.3");
 		Engine.Frames (5);
 		Session.Run ("click UI_Manager.On_Click_Pause");
 		Assert.True (Time.timeScale == 0f && UI.Panel_Pause.activeSelf && !UI.Panel_In_Game_UI.activeSelf);
@@ -385,6 +402,9 @@ public class Gameplay_Tests
 		Session.Run ("click PowerUp_Controller.OnPopup_Disabled");
 		Assert.Equal (0, PlayerPrefs.GetInt ("TotalLasers") + PlayerPrefs.GetInt ("TotalJumps"));
 		Assert.True (IC.isPredctionLine);
+		// A jump in use is not called empty.
+		Session.Run ("click Powerup_Jump_Selection.OnClickMe");
+		Assert.Equal ("Stop power up is empty!", Session.Get ("NotificationManager.T_Notification.text"));
 		Session.Run ("click Input_Control.RightPressed");
 		Engine.Frames (54);
 		Session.Run ("click Input_Control.RightReleased");
@@ -398,7 +418,7 @@ public class Gameplay_Tests
 		Session.Run ("click Input_Control.LeftReleased");
 		Engine.Frames (3);
 		Assert.True (IC.OutputVector.position.magnitude > 100f, IC.OutputVector.position.ToString ());
-		Session.Run ("set Input_Control.SliderRight.value 0.3", "click Input_Control.OnSliderChange", "click Input_Control.On_Shoot_Click");
+		Hit ("0.3");
 		Engine.Frames (5);
 		Session.Run ("click Input_Control.TouchAreaIn", "click Input_Control.TouchAreaOut");
 		Engine.Frames (2);
@@ -427,7 +447,7 @@ public class Gameplay_Tests
 	{
 		Play (4, "TotalLasers", 1, "TotalStops", 1);
 		Session.Run ("click PowerUp_Controller.OnPopup_Enabled", "click Powerup_Laser_Selection.OnClickMe", "click Powerup_Stop_Selection.OnClickMe", "click PowerUp_Controller.OnPopup_Disabled");
-		Session.Run ("set Input_Control.SliderRight.value 0.3", "click Input_Control.OnSliderChange", "click Input_Control.On_Shoot_Click");
+		Hit ("0.3");
 		Engine.Frames (5);
 		Session.Run ("click Input_Control.TouchAreaIn", "click Input_Control.TouchAreaOut");
 		Assert.True (IC.BallR.IsSleeping ());
