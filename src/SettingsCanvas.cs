@@ -14,9 +14,4 @@ public class SettingsCanvas : MonoBehaviour {
 		Panel_Settings.SetActive (true);
 	}
 
-	public void CloseSettings ()
-	{
-		Panel_Settings.SetActive (false);
-	}
-
 }

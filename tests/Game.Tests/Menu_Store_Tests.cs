@@ -139,9 +139,8 @@ public class Menu_Store_Tests
 		Assert.Equal (new[] { 0, 1, 1, 1 }, new[] { "Credits", "TotalLasers", "TotalStops", "TotalJumps" }.Select (Int));
 		Session.Run ("click Store_Script.OnClick_Settings");
 		Assert.True (On ("SettingsCanvas.Panel_Settings"));
-		Session.Run ("click SettingsCanvas.CloseSettings", "click Store_Script.On_More_Games_Clicked Store", "click Store_Script.Track_VideoAd_Button",
+		Session.Run ("click Store_Script.On_More_Games_Clicked Store", "click Store_Script.Track_VideoAd_Button",
 			"click Store_Script.Track_VideoAd_PopupButton", "click VideoAd_For_ExtraCredits.ShowVideoAd");
-		Assert.False (On ("SettingsCanvas.Panel_Settings"));
 		Assert.Contains ("application: open https://play.google.com/", Session.Output.ToString ());
 		Assert.True (Session.Logged ("PromotionClicks", "MoreGames"));
 		Assert.True (Session.Logged ("RewardedVideo", "Store_VideoAd_Button"));
