@@ -111,11 +111,11 @@ public static class Program
 
 	static GameObject[] Scene_Objects ()
 	{
-		return Resources_Free (UnityEngine.Object.FindObjectsOfType<Transform> ().Select (t => t.root.gameObject)
+		return With_Children (UnityEngine.Object.FindObjectsOfType<Transform> ().Select (t => t.root.gameObject)
 			.Concat (UnityEngine.SceneManagement.SceneManager.GetActiveScene ().GetRootGameObjects ()).Distinct ()).ToArray ();
 	}
 
-	static System.Collections.Generic.IEnumerable<GameObject> Resources_Free (System.Collections.Generic.IEnumerable<GameObject> roots)
+	static System.Collections.Generic.IEnumerable<GameObject> With_Children (System.Collections.Generic.IEnumerable<GameObject> roots)
 	{
 		foreach (GameObject root in roots) foreach (Transform t in root.GetComponentsInChildren<Transform> (true)) yield return t.gameObject;
 	}

@@ -51,8 +51,7 @@ public static class Wiring
 	static void Wire (Component c, List<GameObject> scene)
 	{
 		for (Type t = c.GetType (); t != typeof (MonoBehaviour) && t != null; t = t.BaseType)
-			foreach (FieldInfo f in t.GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-				if (!f.IsPublic && f.GetCustomAttribute<SerializeField> () == null) continue;
+			foreach (FieldInfo f in t.GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly)) {
 				if (f.GetValue (c) != null && !(f.GetValue (c) is UnityEngine.Object && !(UnityEngine.Object)f.GetValue (c))) continue;
 				object value = Value_For (f.FieldType, f.Name, c, scene);
 				if (value != null) f.SetValue (c, value);

@@ -22,7 +22,6 @@ namespace UnityEngine
 			get { Component c = this as Component; return c != null && c.game_object != null ? c.game_object.name : object_name; }
 			set { Component c = this as Component; if (c != null && c.game_object != null) c.game_object.name = value; else object_name = value; }
 		}
-		public int GetInstanceID () { return id; }
 		public override string ToString () { return name + " (" + GetType ().Name + ")"; }
 		public override bool Equals (object other) { return ReferenceEquals (this, other) || (other == null && destroyed); }
 		public override int GetHashCode () { return id; }
@@ -36,13 +35,9 @@ namespace UnityEngine
 		}
 		public static bool operator != (Object a, Object b) { return !(a == b); }
 
-		public static Object Instantiate (Object original) { return Engine.Clone (original, null, false, default (Vector3), default (Quaternion)); }
-		public static Object Instantiate (Object original, Transform parent) { return Engine.Clone (original, parent, false, default (Vector3), default (Quaternion)); }
-		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation) { return Engine.Clone (original, null, true, position, rotation); }
-		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation, Transform parent) { return Engine.Clone (original, parent, true, position, rotation); }
+		public static Object Instantiate (Object original) { return Engine.Clone (original, false, default (Vector3), default (Quaternion)); }
+		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation) { return Engine.Clone (original, true, position, rotation); }
 		public static T Instantiate<T> (T original) where T : Object { return (T)Instantiate ((Object)original); }
-		public static T Instantiate<T> (T original, Transform parent) where T : Object { return (T)Instantiate ((Object)original, parent); }
-		public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate ((Object)original, position, rotation); }
 
 		public static void Destroy (Object obj) { Destroy (obj, 0f); }
 		public static void Destroy (Object obj, float t) { if (obj) Engine.Destroy_Later (obj, t); }
@@ -57,7 +52,6 @@ namespace UnityEngine
 		public static T FindObjectOfType<T> () where T : Object { return (T)FindObjectOfType (typeof (T)); }
 		public static Object FindObjectOfType (Type type) { return Engine.Find_Objects (type).FirstOrDefault (); }
 		public static T[] FindObjectsOfType<T> () where T : Object { return Engine.Find_Objects (typeof (T)).Cast<T> ().ToArray (); }
-		public static Object[] FindObjectsOfType (Type type) { return Engine.Find_Objects (type).ToArray (); }
 	}
 
 	public sealed class GameObject : Object
@@ -110,7 +104,6 @@ namespace UnityEngine
 
 		public Component GetComponent (Type type) { return components.FirstOrDefault (c => type.IsInstanceOfType (c) && c); }
 		public T GetComponent<T> () { return (T)(object)GetComponent (typeof (T)); }
-		public Component GetComponent (string type) { return components.FirstOrDefault (c => c.GetType ().Name == type && c); }
 		public T[] GetComponents<T> () { return components.Where (c => c is T && c).Cast<T> ().ToArray (); }
 		public Component[] GetComponents (Type type) { return components.Where (c => type.IsInstanceOfType (c) && c).ToArray (); }
 		public T GetComponentInChildren<T> (bool includeInactive = false) { return GetComponentsInChildren<T> (includeInactive).FirstOrDefault (); }
@@ -126,21 +119,11 @@ namespace UnityEngine
 			found.AddRange (go.GetComponents<T> ());
 			foreach (Transform child in go.transform.children.ToArray ()) Collect (child.gameObject, include_inactive, found);
 		}
-		public T GetComponentInParent<T> ()
-		{
-			for (Transform t = transform; t != null; t = t.parent) {
-				T c = t.gameObject.GetComponent<T> ();
-				if (c != null) return c;
-			}
-			return default (T);
-		}
 
-		public void SendMessage (string methodName, object value = null) { Engine.Send_Message (this, methodName, value); }
 
 		public static GameObject Find (string name) { return Engine.Live_Objects ().FirstOrDefault (g => g.name == name && g.activeInHierarchy); }
 		public static GameObject FindWithTag (string tag) { return FindGameObjectWithTag (tag); }
-		public static GameObject FindGameObjectWithTag (string tag) { return FindGameObjectsWithTag (tag).FirstOrDefault (); }
-		public static GameObject[] FindGameObjectsWithTag (string tag) { return Engine.Live_Objects ().Where (g => g.tag == tag && g.activeInHierarchy).ToArray (); }
+		public static GameObject FindGameObjectWithTag (string tag) { return Engine.Live_Objects ().FirstOrDefault (g => g.tag == tag && g.activeInHierarchy); }
 	}
 
 	public class Component : Object
@@ -156,8 +139,6 @@ namespace UnityEngine
 		public T[] GetComponents<T> () { return game_object.GetComponents<T> (); }
 		public T GetComponentInChildren<T> (bool includeInactive = false) { return game_object.GetComponentInChildren<T> (includeInactive); }
 		public T[] GetComponentsInChildren<T> (bool includeInactive = false) { return game_object.GetComponentsInChildren<T> (includeInactive); }
-		public T GetComponentInParent<T> () { return game_object.GetComponentInParent<T> (); }
-		public void SendMessage (string methodName, object value = null) { game_object.SendMessage (methodName, value); }
 	}
 
 	public class Behaviour : Component
@@ -182,20 +163,9 @@ namespace UnityEngine
 
 		public void Invoke (string methodName, float time) { Engine.Add_Invoke (this, methodName, time, -1f); }
 		public void InvokeRepeating (string methodName, float time, float repeatRate) { Engine.Add_Invoke (this, methodName, time, repeatRate); }
-		public void CancelInvoke () { Engine.invokes.RemoveAll (i => i.owner == (object)this); }
 		public void CancelInvoke (string methodName) { Engine.invokes.RemoveAll (i => i.owner == (object)this && i.method == methodName); }
-		public bool IsInvoking (string methodName) { return Engine.invokes.Any (i => i.owner == (object)this && i.method == methodName); }
 
 		public Coroutine StartCoroutine (IEnumerator routine) { return Engine.Start_Coroutine (this, routine); }
-		public Coroutine StartCoroutine (string methodName)
-		{
-			MethodInfo m = GetType ().GetMethod (methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			return StartCoroutine ((IEnumerator)m.Invoke (this, null));
-		}
-		public void StopCoroutine (Coroutine routine) { if (routine != null) routine.stopped = true; }
-		public void StopCoroutine (IEnumerator routine) { foreach (Coroutine c in Engine.coroutines) if (c.routine == routine) c.stopped = true; }
-		public void StopCoroutine (string methodName) { foreach (Coroutine c in Engine.coroutines) if (c.owner == this && c.method == methodName) c.stopped = true; }
-		public void StopAllCoroutines () { foreach (Coroutine c in Engine.coroutines) if (c.owner == this) c.stopped = true; }
 
 		public static void print (object message) { Debug.Log (message); }
 	}
@@ -214,10 +184,6 @@ namespace UnityEngine
 		public Transform GetChild (int index) { return children[index]; }
 		public IEnumerator GetEnumerator () { return children.ToList ().GetEnumerator (); }
 		public int GetSiblingIndex () { return parent_t == null ? 0 : parent_t.children.IndexOf (this); }
-		public void SetSiblingIndex (int index) { if (parent_t != null) { parent_t.children.Remove (this); parent_t.children.Insert (Mathf.Clamp (index, 0, parent_t.children.Count), this); } }
-		public void SetAsLastSibling () { SetSiblingIndex (int.MaxValue); }
-		public void SetAsFirstSibling () { SetSiblingIndex (0); }
-		public bool IsChildOf (Transform other) { for (Transform t = this; t != null; t = t.parent_t) if (t == other) return true; return false; }
 
 		public Transform Find (string path)
 		{
@@ -275,41 +241,25 @@ namespace UnityEngine
 			return new Vector3 (Div (v.x, localScale.x), Div (v.y, localScale.y), Div (v.z, localScale.z));
 		}
 		public Vector3 TransformDirection (Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection (Vector3 d) { return Quaternion.Inverse (rotation) * d; }
 
-		public void Translate (Vector3 translation) { Translate (translation, Space.Self); }
-		public void Translate (Vector3 translation, Space relativeTo) { position += relativeTo == Space.Self ? TransformDirection (translation) : translation; }
-		public void Translate (float x, float y, float z) { Translate (new Vector3 (x, y, z)); }
-		public void Rotate (Vector3 eulers) { Rotate (eulers, Space.Self); }
-		public void Rotate (Vector3 eulers, Space relativeTo)
-		{
-			if (relativeTo == Space.Self) localRotation = localRotation * Quaternion.Euler (eulers);
-			else rotation = Quaternion.Euler (eulers) * rotation;
-		}
-		public void Rotate (float x, float y, float z) { Rotate (new Vector3 (x, y, z)); }
-		public void Rotate (Vector3 axis, float angle) { localRotation = localRotation * Quaternion.AngleAxis (angle, axis); }
+		public void Translate (float x, float y, float z) { position += TransformDirection (new Vector3 (x, y, z)); }
 		public void LookAt (Transform target) { LookAt (target.position); }
 		public void LookAt (Vector3 worldPosition)
 		{
 			Vector3 d = worldPosition - position;
 			if (d.sqrMagnitude > 0f) rotation = Quaternion.LookRotation (d);
 		}
-		public void DetachChildren () { foreach (Transform c in children.ToArray ()) c.SetParent (null, true); }
 	}
 
 	public class RectTransform : Transform
 	{
 		public Vector2 sizeDelta = new Vector2 (100f, 100f);
-		public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3 (value.x, value.y, localPosition.z); } }
 	}
 
-	public enum Space { World, Self }
 	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8 }
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
 	public class YieldInstruction { }
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 	public sealed class WaitForSeconds : YieldInstruction
 	{
 		internal float seconds;
@@ -319,7 +269,6 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
-		internal string method;
 		internal bool stopped, done;
 		internal object waiting_for;
 		internal float wait_until;
@@ -329,8 +278,5 @@ namespace UnityEngine
 	[AttributeUsage (AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute (string header) { } }
 	[AttributeUsage (AttributeTargets.Field)] public class HideInInspector : Attribute { }
 	[AttributeUsage (AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute (float min, float max) { } }
-	[AttributeUsage (AttributeTargets.Field)] public class SerializeField : Attribute { }
-	[AttributeUsage (AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute (string tooltip) { } }
 	[AttributeUsage (AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
-	[AttributeUsage (AttributeTargets.Class)] public class RequireComponent : Attribute { public RequireComponent (Type type) { } }
 }

@@ -271,9 +271,7 @@ namespace UnityEngine
 
 		internal static Coroutine Start_Coroutine (MonoBehaviour owner, IEnumerator routine)
 		{
-			Coroutine co = new Coroutine { owner = owner, routine = routine, method = routine.GetType ().Name };
-			int start = co.method.IndexOf ('<'), end = co.method.IndexOf ('>');
-			if (start >= 0 && end > start) co.method = co.method.Substring (start + 1, end - start - 1);
+			Coroutine co = new Coroutine { owner = owner, routine = routine };
 			coroutines.Add (co);
 			Step (co);
 			return co;
@@ -369,16 +367,11 @@ namespace UnityEngine
 
 		static readonly MethodInfo memberwise_clone = typeof (object).GetMethod ("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 
-		internal static Object Clone (Object original, Transform parent, bool placed, Vector3 position, Quaternion rotation)
+		/// <summary>Instantiate: a copy of the object's hierarchy at the root, placed where given or where the original stands.</summary>
+		internal static Object Clone (Object original, bool placed, Vector3 position, Quaternion rotation)
 		{
 			if (original == null) throw new ArgumentException ("The Object you want to instantiate is null.");
-			GameObject root = original as GameObject ?? (original as Component)?.gameObject;
-			if (root == null) {
-				Object copy = (Object)memberwise_clone.Invoke (original, null);
-				copy.Renew ();
-				copy.name = original.name + "(Clone)";
-				return copy;
-			}
+			GameObject root = original as GameObject ?? ((Component)original).gameObject;
 			Dictionary<object, object> map = new Dictionary<object, object> (ReferenceEqualityComparer.Instance);
 			List<GameObject> sources = Hierarchy (root).ToList ();
 			foreach (GameObject go in sources) {
@@ -389,14 +382,10 @@ namespace UnityEngine
 			GameObject clone = (GameObject)map[root];
 			Transform t = clone.transform, source = root.transform;
 			t.parent_t = null;
-			if (parent != null) {
-				t.parent_t = parent;
-				parent.children.Add (t);
-			}
 			if (placed) {
 				t.position = position;
 				t.rotation = rotation;
-			} else if (parent == null) {
+			} else {
 				t.localPosition = source.position;
 				t.localRotation = source.rotation;
 				t.localScale = source.lossyScale;

@@ -56,22 +56,13 @@ namespace UnityEngine
 	public class LineRenderer : Renderer
 	{
 		readonly List<Vector3> points = new List<Vector3> ();
-		public int positionCount { get { return points.Count; } set { while (points.Count < value) points.Add (Vector3.zero); if (points.Count > value) points.RemoveRange (value, points.Count - value); } }
-		public void SetPosition (int index, Vector3 position) { if (index >= points.Count) positionCount = index + 1; points[index] = position; }
-		public Vector3 GetPosition (int index) { return points[index]; }
+		public void SetPosition (int index, Vector3 position) { while (points.Count <= index) points.Add (Vector3.zero); points[index] = position; }
 	}
 
-	public class TrailRenderer : Renderer
-	{
-		public bool emitting = true;
-		public void Clear () { }
-	}
-
-	public class AudioClip : Object { }
+	public class TrailRenderer : Renderer { }
 
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
 		public float volume = 1f;
 		public bool isPlaying { get; private set; }
 		public void Play () { isPlaying = true; }
@@ -81,13 +72,8 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		public bool isPlaying { get; private set; }
 		public EmissionModule emission { get { return new EmissionModule { system = this }; } }
 		internal MinMaxCurve rate = new MinMaxCurve (10f);
-		public void Play () { isPlaying = true; }
-		public void Stop () { isPlaying = false; }
-		public void Pause () { isPlaying = false; }
-		public void Clear () { }
 
 		public struct EmissionModule
 		{
@@ -180,7 +166,6 @@ namespace UnityEngine
 	public class Sprite : Object
 	{
 		public Texture2D texture { get; private set; }
-		public Rect rect { get; private set; }
-		public static Sprite Create (Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, rect = rect }; }
+		public static Sprite Create (Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture }; }
 	}
 }

@@ -15,7 +15,6 @@ namespace UnityEngine
 		public static float deltaTime, unscaledDeltaTime, time, unscaledTime, timeSinceLevelLoad;
 		public static float timeScale = 1f, fixedDeltaTime = 0.02f;
 		public static int frameCount;
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
 
 		internal static void Reset ()
 		{
@@ -25,7 +24,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum KeyCode { None, Backspace, Space, End, F, Escape, Return }
+	public enum KeyCode { None, Backspace, Space, End, F }
 
 	public static class Input
 	{
@@ -58,11 +57,6 @@ namespace UnityEngine
 		public static int sleepTimeout;
 	}
 
-	public static class SleepTimeout
-	{
-		public const int NeverSleep = -1, SystemSetting = -2;
-	}
-
 	public static class Application
 	{
 		public static string version = "1.0";
@@ -80,7 +74,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log (object message) { Console.WriteLine (message); }
-		public static void LogWarning (object message) { Console.WriteLine ("warning: " + message); }
 		public static void LogError (object message) { Console.WriteLine ("error: " + message); }
 		public static void LogException (Exception exception)
 		{
@@ -123,9 +116,6 @@ namespace UnityEngine
 		public static void SetInt (string key, int value) { Values[key] = value; }
 		public static void SetFloat (string key, float value) { Values[key] = value; }
 		public static void SetString (string key, string value) { Values[key] = value; }
-		public static bool HasKey (string key) { return Values.ContainsKey (key); }
-		public static void DeleteKey (string key) { Values.Remove (key); }
-		public static void DeleteAll () { Values.Clear (); }
 
 		public static void Save ()
 		{
@@ -148,20 +138,16 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; }
-		public bool allowSceneActivation = true;
-		public float progress { get { return isDone ? 1f : 0.9f; } }
 	}
 
 	/// <summary>A real HTTP GET, done in the background; a coroutine that yields it waits for the end.</summary>
-	public class WWW : IDisposable
+	public class WWW
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds (10) };
 		readonly Task<byte[]> task;
-		public string url { get; private set; }
 
 		public WWW (string url)
 		{
-			this.url = url;
 			task = client.GetByteArrayAsync (url);
 		}
 
@@ -183,7 +169,6 @@ namespace UnityEngine
 				return t;
 			}
 		}
-		public void Dispose () { }
 	}
 }
 
@@ -197,11 +182,8 @@ namespace UnityEngine.SceneManagement
 		public GameObject[] GetRootGameObjects () { return System.Linq.Enumerable.ToArray (System.Linq.Enumerable.Where (Engine.Live_Objects (), g => g.transform.parent == null && !g.persistent)); }
 	}
 
-	public enum LoadSceneMode { Single, Additive }
-
 	public static class SceneManager
 	{
-		public static int sceneCountInBuildSettings { get { return Engine.Scene_Count; } }
 		public static Scene GetActiveScene () { return new Scene { buildIndex = Engine.active_scene }; }
 
 		public static void LoadScene (int sceneBuildIndex)

@@ -12,7 +12,7 @@ namespace UnityEngine
 	public class CanvasGroup : Component
 	{
 		public float alpha = 1f;
-		public bool interactable = true, blocksRaycasts = true;
+		public bool interactable = true;
 	}
 }
 
@@ -26,14 +26,12 @@ namespace UnityEngine.UI
 	public class Graphic : EventSystems.UIBehaviour
 	{
 		public Color color = Color.white;
-		public bool raycastTarget = true;
 		public Material material;
 	}
 
 	public class Text : Graphic
 	{
 		public string text = "";
-		public int fontSize = 14;
 	}
 
 	public class Image : Graphic
@@ -56,9 +54,8 @@ namespace UnityEngine.UI
 
 	public class Slider : Selectable
 	{
-		public float minValue, maxValue = 1f;
 		float slider_value;
-		public float value { get { return slider_value; } set { slider_value = Mathf.Clamp (value, minValue, maxValue); } }
+		public float value { get { return slider_value; } set { slider_value = Mathf.Clamp01 (value); } }
 	}
 
 	public class GraphicRaycaster : Behaviour { }
