@@ -26,8 +26,10 @@ public static class Gameplay
 		GameObject camera = Wiring.Tagged ("MainCamera", Make ("Main Camera", typeof (Camera), typeof (Replay_System), typeof (BlockingProperties), typeof (Start_Game)));
 		// The play camera rides the follower; level 1 keeps it there (Camera_Animation).
 		camera.transform.SetParent (follower.transform, false);
-		GameObject walkthrough = Make ("Walkthrough_Camera", typeof (Rigidbody), typeof (SphereCollider), typeof (SplineAnimator), typeof (Check_Cam_Path), typeof (Walkthrough_Speed_Controller), typeof (Set_Cam_Angle));
+		GameObject walkthrough = Make ("Walkthrough_Camera", typeof (Rigidbody), typeof (SphereCollider), typeof (SplineAnimator), typeof (Check_Cam_Path), typeof (Walkthrough_Speed_Controller));
 		walkthrough.GetComponent<Rigidbody> ().isKinematic = true;
+		// Its own object, so that SplineAnimator's rotation of the walkthrough does not hide its turn.
+		Wiring.Make ("Cam_Angle", walkthrough.transform, typeof (SphereCollider), typeof (Set_Cam_Angle));
 		GameObject track = Make ("Enable_Track", typeof (Enable_Track));
 
 		GameObject cam_ui = Wiring.Tagged ("Cam_UI", Make ("Cam_UI", typeof (Camera), typeof (UI_Manager), typeof (Input_Control), typeof (Instruction_Manager), typeof (Camera_Animation), typeof (Extra_Tracking), typeof (AnalyticsCode), typeof (GlobalShare), typeof (TimeTrial_Test)));
@@ -46,11 +48,13 @@ public static class Gameplay
 		Wiring.Make ("HitBallPosition", hit.transform).transform.localPosition = new Vector3 (0f, 0f, 0.5f);
 
 		GameObject powerups = Make ("PowerUp_Controller", typeof (PowerUp_Controller), typeof (Powerup_Laser_InUse), typeof (Powerup_Jump_InUse), typeof (Powerup_Stop_InUse), typeof (NotificationManager));
-		// Each power-up button shows its own count and tick (the wiring step would share them by name).
+		// Each power-up button shows its own count, tick and timer ring (the wiring step would share them by name).
 		foreach (Type t in new[] { typeof (Powerup_Laser_Selection), typeof (Powerup_Jump_Selection), typeof (Powerup_Stop_Selection) }) {
 			Component selection = Wiring.Make (t.Name, powerups.transform, t, typeof (CanvasGroup)).GetComponent (t);
 			t.GetField ("T_Counter").SetValue (selection, Wiring.Make ("T_Counter", selection.transform, typeof (Text)).GetComponent<Text> ());
 			t.GetField ("ImRight").SetValue (selection, Wiring.Make ("ImRight", selection.transform));
+			Component in_use = powerups.GetComponent (t.Assembly.GetType (t.Name.Replace ("Selection", "InUse")));
+			in_use.GetType ().GetField ("ImOutline").SetValue (in_use, Wiring.Make ("ImOutline", selection.transform, typeof (Image)).GetComponent<Image> ());
 		}
 		PowerUp_Controller.Powerups[] kinds = { PowerUp_Controller.Powerups.Laser, PowerUp_Controller.Powerups.Jump, PowerUp_Controller.Powerups.Stop };
 		for (int i = 0; i < 3; i++) {
@@ -61,7 +65,11 @@ public static class Gameplay
 		}
 
 		GameObject ads = Make ("Rewarded_Videos", typeof (VideoAd_For_ExtraShots), typeof (VideoAd_For_ExtraTime), typeof (VideoAd_For_ContinueWith), typeof (VideoAd_For_ContinueWith_Time), typeof (VideoAd_For_DoubleReward));
-		Wiring.Make ("Button_Rewarded", ads.transform, typeof (CanvasGroup), typeof (Check_RewardedVideo));
+		ShineScript shine = Wiring.Make ("Button_Rewarded", ads.transform, typeof (CanvasGroup), typeof (Check_RewardedVideo), typeof (ShineScript)).GetComponent<ShineScript> ();
+		// Its own shine (the wiring step would share the tip's by name).
+		shine.ImShine = Wiring.Make ("Rewarded_Shine", shine.transform).transform;
+		shine.PosLeft = Wiring.Make ("Rewarded_PosLeft", shine.transform).transform;
+		(shine.PosRight = Wiring.Make ("Rewarded_PosRight", shine.transform).transform).localPosition = new Vector3 (200f, 0f, 0f);
 		GameObject booster = Make ("Booster", typeof (SphereCollider), typeof (Detect_Ball));
 		booster.transform.position = new Vector3 (-4f, 0f, 4f);
 		booster.GetComponent<SphereCollider> ().isTrigger = true;
@@ -115,6 +123,7 @@ public static class Gameplay
 		replay.Frame_Rate = 30f;
 		replay.Delta_Multiplayer = 10f;
 		walkthrough.GetComponent<SplineAnimator> ().wrapMode = WrapMode.Once;
+		ball.GetComponent<Ball_Fall_Control> ().TR = ball.GetComponent<TrailRenderer> ();
 		Blocking_Prevention bp = blocking.GetComponent<Blocking_Prevention> ();
 		bp.Ball = ball.transform;
 		camera.GetComponent<BlockingProperties> ().CTrans = new Color (1f, 1f, 1f, 0.3f);
@@ -137,6 +146,10 @@ public static class Gameplay
 		im.PP_2 = powerups.transform.Find ("PP_2").GetComponent<PurchasePowerups> ();
 		im.PP_3 = powerups.transform.Find ("PP_3").GetComponent<PurchasePowerups> ();
 		im.SS = cam_ui.transform.Find ("Shine").GetComponent<ShineScript> ();
+		// The laser is picked during the power-up tip; jump and stop are dimmed through it.
+		im.CG1 = jump.GetComponent<CanvasGroup> ();
+		im.CG2 = stop.GetComponent<CanvasGroup> ();
+		im.CG3 = laser.GetComponent<CanvasGroup> ();
 		foreach (PurchasePowerups buy in powerups.GetComponentsInChildren<PurchasePowerups> ()) {
 			buy.PLS = laser;
 			buy.PJS = jump;

@@ -129,6 +129,14 @@ public static class Program
 			.FirstOrDefault (x => x.Name == name && x.GetParameters ().Length == args.Length);
 		if (m == null) throw new ArgumentException ("no public handler " + handler + " taking " + args.Length + " argument(s)");
 		object target = m.IsStatic ? null : Target (type);
+		// A dimmed button (its CanvasGroup, or one above it, not interactable) takes no tap.
+		for (Transform t = target is Component ? ((Component)target).transform : null; t != null; t = t.parent) {
+			CanvasGroup group = t.GetComponent<CanvasGroup> ();
+			if (group != null && !group.interactable) {
+				Console.WriteLine ("refused " + handler + ": " + t.name + " is not interactable");
+				return;
+			}
+		}
 		object[] values = m.GetParameters ().Select ((p, i) => Parse (p.ParameterType, args[i])).ToArray ();
 		object result = m.Invoke (target, values);
 		Console.WriteLine (m.ReturnType == typeof (void) ? "clicked " + handler : handler + " -> " + Show (result));
@@ -245,6 +253,7 @@ public static class Program
 		GameObject go = new GameObject (words[0]);
 		if (tag != null) go.tag = tag;
 		foreach (Type t in types) go.AddComponent (t);
+		Wiring.Fill_Empty (go);
 		// No frame here: as in the editor, fields are set before the next frame runs Start.
 		Console.WriteLine ("made " + words[0] + (tag != null ? " [" + tag + "]" : "") + (types.Count > 0 ? " with " + string.Join (", ", types.Select (t => t.Name)) : ""));
 	}

@@ -22,7 +22,7 @@ public static class Scenes
 	static GameObject Hidden (GameObject go) { go.SetActive (false); return go; }
 	static Sprite Art (string name) { return new Sprite { name = name }; }
 
-	/// <summary>What the menu and the shop both hold: the coin counter, settings, screen views, billing.</summary>
+	/// <summary>What the menu and the shop both hold: the coin counter, settings, screen views.</summary>
 	static void Common (List<GameObject> roots, Transform canvas)
 	{
 		Make ("T_Coins", canvas, typeof (Text), typeof (ShowCoins));
@@ -30,7 +30,6 @@ public static class Scenes
 		Make ("Panel_Settings", settings.transform, typeof (Image));
 		roots.Add (settings);
 		roots.Add (Make ("AnalyticsCode", null, typeof (AnalyticsCode)));
-		roots.Add (Make ("Unity_IAP", null, typeof (Unity_IAP)));
 	}
 
 	/// <summary>The extra-credits video button: dimmed by Check_RewardedVideo while no video is ready.</summary>
@@ -50,7 +49,7 @@ public static class Scenes
 		List<GameObject> roots = new List<GameObject> ();
 		// The managers kept by DontDestroyOnLoad stay when the host reloads this scene (`scene 0`).
 		if (!UnityEngine.Object.FindObjectOfType<Loading_Manager> ()) {
-			GameObject managers = Make ("Managers", null, typeof (Loading_Manager), typeof (Ad), typeof (AnalyticsManager), typeof (InitDelays), typeof (LogManager), typeof (DontDestroyOnLoad));
+			GameObject managers = Make ("Managers", null, typeof (Loading_Manager), typeof (Ad), typeof (AnalyticsManager), typeof (InitDelays), typeof (LogManager), typeof (Unity_IAP), typeof (DontDestroyOnLoad));
 			Make ("Black_Screen", managers.transform, typeof (Image));
 			Make ("BlackVideoAd", managers.transform, typeof (Image));
 			Make ("LogText", Make ("PanelLog", managers.transform, typeof (Image)).transform, typeof (Text));

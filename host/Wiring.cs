@@ -48,6 +48,13 @@ public static class Wiring
 				if (c is MonoBehaviour) Wire (c, scene);
 	}
 
+	/// <summary>An object made by the host's `new`: only the empty lists, arrays and strings that an inspector holds.</summary>
+	public static void Fill_Empty (GameObject go)
+	{
+		foreach (Component c in go.GetComponents<Component> ())
+			if (c is MonoBehaviour) Wire (c, null);
+	}
+
 	static void Wire (Component c, List<GameObject> scene)
 	{
 		for (Type t = c.GetType (); t != typeof (MonoBehaviour) && t != null; t = t.BaseType)
@@ -63,6 +70,7 @@ public static class Wiring
 		if (type == typeof (string)) return "";
 		if (type.IsArray) return Array.CreateInstance (type.GetElementType (), 0);
 		if (type.IsGenericType && type.GetGenericTypeDefinition () == typeof (List<>)) return Activator.CreateInstance (type);
+		if (scene == null) return null;
 		if (type == typeof (GameObject)) {
 			GameObject named = scene.FirstOrDefault (g => g.name == name);
 			return named ?? Placeholder (name, owner, scene);

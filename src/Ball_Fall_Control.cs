@@ -43,7 +43,7 @@ public class Ball_Fall_Control : MonoBehaviour {
 		{
 			UM.TotalFalls += 1;
 		}
-		GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("AudioVolume");
+		GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("AudioVolume", 1f);
 		GetComponent <AudioSource> ().Play ();
 		if (TR)
 		{

@@ -22,6 +22,8 @@ public class Destroy_Objects : MonoBehaviour
 
 		L = 0;
 
+		Destroy_Component ();
+
 	}
 
 

@@ -44,8 +44,8 @@ public class End_Trigger
             T_CamUI.GetComponent<UI_Manager>().Open_Panel_Level_Completed();
             T_CamUI.GetComponent<Input_Control>().enabled = false;    // Disable Input Control
             // Volume is reread from PlayerPrefs at play time so a changed setting applies; a
-            // missing key gives 0, which is silent.
-            GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("AudioVolume");
+            // missing key gives full volume.
+            GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("AudioVolume", 1f);
             GetComponent<AudioSource>().Play();
             // Applause starts 0.2 seconds after the goal sound; its source lives on a separate
             // spawned object, so disabling this one does not stop it.
@@ -58,7 +58,7 @@ public class End_Trigger
 
     void Play_Applause()
     {
-        Sound_App.volume = PlayerPrefs.GetFloat("AudioVolume");
+        Sound_App.volume = PlayerPrefs.GetFloat("AudioVolume", 1f);
         Sound_App.Play();
     }
 }

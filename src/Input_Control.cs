@@ -524,9 +524,9 @@ public class Input_Control : MonoBehaviour {
 					Camera.main.GetComponent <Replay_System> ().Start_Recording_Replay ();
 					AllowStoringReplay = false;
 				}
-				// Failure is shown only after the last shot has come to rest, not when the shot is
-				// taken.
-				if(UM.Shots_Left == 0 && IsCompleted == false)
+				// In shots mode, failure is shown only after the last shot has come to rest, not when
+				// the shot is taken.
+				if(GameMode == 0 && UM.Shots_Left == 0 && IsCompleted == false)
 				{
 					UM.Open_Panel_Level_Failed ();											// Show failed UI
 				}
@@ -689,7 +689,7 @@ public class Input_Control : MonoBehaviour {
 
 		ShowText = false;
 
-		Hit_Sound.volume = PlayerPrefs.GetFloat ("AudioVolume");
+		Hit_Sound.volume = PlayerPrefs.GetFloat ("AudioVolume", 1f);
 		Hit_Sound.Play ();														// Play Audio
 		Power_Parent.SetActive(false);
 		Shoot_Count = 0;

@@ -26,6 +26,11 @@ public class Main_Menu : MonoBehaviour {
 		Panel_Level_Choice.SetActive (true);
 	}
 
+	public void Close_Level_Choice ()
+	{
+		Panel_Level_Choice.SetActive (false);
+	}
+
 	/// <summary>
 	/// Played levels and the first unplayed one can be chosen; it is played in shots mode.
 	/// </summary>

@@ -11,6 +11,7 @@ public class Set_Cam_Angle : MonoBehaviour {
 
 	void Update () {
 		Vector3 EularRotation = transform.eulerAngles;
+		EularRotation.y = Mathf.MoveTowardsAngle (EularRotation.y, Target_Euler.y, Speed * Time.deltaTime);
 		transform.eulerAngles = EularRotation;
 	}
 	/// <summary>

@@ -14,4 +14,9 @@ public class SettingsCanvas : MonoBehaviour {
 		Panel_Settings.SetActive (true);
 	}
 
+	public void CloseSettings ()
+	{
+		Panel_Settings.SetActive (false);
+	}
+
 }

@@ -360,10 +360,8 @@ public class UI_Manager : MonoBehaviour
 							T_Remaining -= Time.deltaTime;
 						}
 					} else if (StartTime) {
-						// StartTime is cleared after the panel's input release, which restarts it, so
-						// later frames stop counting and the level fails once.
+						// The panel clears StartTime, so the level fails once.
 						Open_Panel_Level_Failed ();
-						StartTime = false;
 					}				
 					T_Shots_Left.text = "Time : " + ConvertTimeIntoTimeFormat (Mathf.Max (T_Remaining, 0f));
 				} else {
@@ -766,6 +764,8 @@ public class UI_Manager : MonoBehaviour
 		AnalyticsManager.LogEvent_GA ("Level_Result", "Level_Failed", Selected_Level);
 
 		AnalyticsManager.LogEvent_GA ("TotalFalls_Lose", "Level_" + Selected_Level, TotalFalls);
+		// After the input release above, which restarts the clock: the clock stops with the panel.
+		StartTime = false;
 	}
 
 	public void Open_Panel_Level_Completed ()
@@ -929,11 +929,12 @@ public class UI_Manager : MonoBehaviour
 		}
 
 
-		// The replay stops, particles show and the complete panel opens on separate delays, so the
-		// finish plays out before the panel covers it.
+		// The replay stops, particles show, the screen is captured for sharing and the complete
+		// panel opens on separate delays, so the finish plays out before the panel covers it.
 		Invoke ("Stop_Replay", 1f);
 
 		Invoke ("ShowParticles", 0.3f);
+		Invoke ("CaptureScreenshot", 2f);
 		Invoke ("ShowLevelCompleteUI", 2.5f);
 
 		AnalyticsManager.LogEvent_GA ("Level_Result", "Level_Success", Selected_Level);
@@ -958,7 +959,8 @@ public class UI_Manager : MonoBehaviour
 
 		}
 
-
+		// After the input release above, which restarts the clock: the clock stops with the panel.
+		StartTime = false;
 	}
 
 	void ShowParticles ()

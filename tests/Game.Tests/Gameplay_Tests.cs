@@ -107,7 +107,11 @@ public class Gameplay_Tests
 		Assert.True (im.Tip1.activeSelf && im.isInstructionShowing);
 		Assert.Equal (1, PlayerPrefs.GetInt ("TotalLasers"));
 		Assert.Equal (PowerUp_Controller.Powerups.None, im.PP_1.PowerUp);
-		Session.Run ("click Instruction_Manager.OnPowerUpInstructionShown");
+		Session.Run ("click PowerUp_Controller.OnPopup_Enabled", "click Powerup_Laser_Selection.OnClickMe");
+		CanvasGroup laser = Session.Find<Powerup_Laser_Selection> ().GetComponent<CanvasGroup> ();
+		Assert.True (!laser.interactable && Session.Find<PowerUp_Controller> ().PowerUp1 == PowerUp_Controller.Powerups.Laser);
+		Session.Run ("click Instruction_Manager.OnPowerUpInstructionShown", "click PowerUp_Controller.OnPopup_Disabled");
+		Assert.True (laser.interactable && Session.Find<Powerup_Jump_Selection> ().GetComponent<CanvasGroup> ().interactable);
 		Assert.False (im.isInstructionShowing);
 		Assert.Equal (PowerUp_Controller.Powerups.Laser, im.PP_1.PowerUp);
 		Assert.Equal (1, PlayerPrefs.GetInt ("PowerUpInstructions"));
@@ -121,6 +125,7 @@ public class Gameplay_Tests
 		Session.Play (1);
 		Session.Shoot (0.2f);
 		Assert.Equal ("Shots Remaining : 03", Session.Get ("UI_Manager.T_Shots_Left.text"));
+		Assert.Equal (1f, Session.Get ("Audio_Hit(Clone):AudioSource.volume"));
 		Vector3 ball = Session.Find<Input_Control> ().Ball.position;
 		Assert.True (ball.z > 2f && ball.z < 10f && Mathf.Abs (ball.x) < 0.01f, ball.ToString ());
 	}
@@ -136,6 +141,9 @@ public class Gameplay_Tests
 		Assert.Equal (100, PlayerPrefs.GetInt ("Credits"));
 		Assert.Equal (1, PlayerPrefs.GetInt ("Levels_Played"));
 		Assert.Equal (1, PlayerPrefs.GetInt ("Best_Shots_1"));
+		Assert.Equal (1f, Session.Find<Track_Data> ().transform.Find ("Goal").GetComponent<AudioSource> ().volume);
+		Session.Run ("click VideoAd_For_DoubleReward.ShowVideoAd");
+		Assert.Equal (200, PlayerPrefs.GetInt ("Credits"));
 	}
 
 	[Fact]
@@ -275,7 +283,8 @@ public class Gameplay_Tests
 		Play (1);
 		Finish ();
 		Go ("click UI_Manager.On_Click_Restart_Play_TimeTrial");
-		Session.Run ("click Input_Control.On_Shoot_Click");
+		Session.Shoot (0.1f);
+		Assert.False (UI.Panel_Level_Failed.activeSelf);
 		Session.Until (() => UI.Panel_Level_Failed.activeSelf, 3700);
 		Engine.Frames (120);
 		Assert.Equal ("Time : 00 : 00 : 00", UI.T_Shots_Left.text);
@@ -291,6 +300,13 @@ public class Gameplay_Tests
 		Assert.False (UI.Panel_Level_Failed.activeSelf);
 		Assert.Equal ("Unlimited Time", UI.T_Shots_Left.text);
 		Assert.True (UI.T_Elapsed > Tracks.Max_Time);
+		// The panels forced by End and F stop the clock too.
+		foreach (string key in new[] { "End", "F" }) {
+			Go ("click UI_Manager.On_Click_Restart");
+			int failed = Count ("Level_Result", "Level_Failed");
+			Session.Run ("click Input_Control.On_Shoot_Click", "key " + key, "set UI_Manager.T_Remaining 0.5", "frames 60");
+			Assert.Equal (failed + (key == "F" ? 1 : 0), Count ("Level_Result", "Level_Failed"));
+		}
 	}
 
 	// Job 14
@@ -446,7 +462,8 @@ public class Gameplay_Tests
 	public void A_tap_stops_the_moving_ball_and_power_ups_expire_on_their_timers_held_by_the_popup ()
 	{
 		Play (4, "TotalLasers", 1, "TotalStops", 1);
-		Session.Run ("click PowerUp_Controller.OnPopup_Enabled", "click Powerup_Laser_Selection.OnClickMe", "click Powerup_Stop_Selection.OnClickMe", "click PowerUp_Controller.OnPopup_Disabled");
+		Session.Run ("click PowerUp_Controller.OnPopup_Enabled", "click Powerup_Laser_Selection.OnClickMe", "click PowerUp_Controller.OnPopup_Disabled", "frames 60",
+			"click PowerUp_Controller.OnPopup_Enabled", "click Powerup_Stop_Selection.OnClickMe", "click PowerUp_Controller.OnPopup_Disabled");
 		Hit ("0.3");
 		Engine.Frames (5);
 		Session.Run ("click Input_Control.TouchAreaIn", "click Input_Control.TouchAreaOut");
@@ -458,6 +475,11 @@ public class Gameplay_Tests
 		Engine.Frames (120);
 		Assert.Equal (t, laser.T);
 		Session.Run ("click PowerUp_Controller.OnPopup_Disabled");
+		// Each timer shows on its own ring.
+		Powerup_Stop_InUse stop = Session.Find<Powerup_Stop_InUse> ();
+		Assert.True (stop.T > laser.T + 0.9f);
+		Assert.Equal (laser.T / 30f, laser.ImOutline.fillAmount, 3);
+		Assert.Equal (stop.T / 30f, stop.ImOutline.fillAmount, 3);
 		Engine.Frames (60 * 30);
 		PowerUp_Controller pc = Session.Find<PowerUp_Controller> ();
 		Assert.Equal (0, pc.CurrentActivePowerUps);
@@ -472,11 +494,15 @@ public class Gameplay_Tests
 		Session.Shoot (0.1f);
 		Vector3 rest = IC.Ball.position;
 		Assert.True (rest.z > 0.5f);
-		Session.Run ("set Ball_Fall_Control.transform.position.y -6");
-		Engine.Frames (30);
+		TrailRenderer trail = IC.Ball.GetComponent<TrailRenderer> ();
+		Session.Run ("set Ball_Fall_Control.transform.position.y -6", "frames 5");
+		Assert.False (trail.enabled);
+		Engine.Frames (25);
+		Assert.True (trail.enabled);
 		Assert.Equal (rest, IC.Ball.position);
 		Assert.Equal (1, UI.TotalFalls);
 		Assert.True (Session.Find<Ball_Fall_Control> ().GetComponent<AudioSource> ().isPlaying);
+		Assert.Equal (1f, Session.Find<Ball_Fall_Control> ().GetComponent<AudioSource> ().volume);
 		Assert.False (IC.BallR.isKinematic);
 	}
 

@@ -55,6 +55,7 @@ public class Helpers_Tests
 		Transform cam = Session.Find<Set_Cam_Angle> ().transform;
 		Assert.True (Vector3.Distance (GameObject.Find ("0000").transform.eulerAngles, cam.eulerAngles) < 0.01f, cam.eulerAngles.ToString ());
 		Session.Until (() => Printed ("0001"), 600);
+		Session.Until (() => Mathf.Abs (cam.eulerAngles.y - GameObject.Find ("0001").transform.eulerAngles.y) < 0.01f, 30);
 		Session.Run ("click Check_Cam_Path.End_Walkthrough");
 		Session.Until (() => Session.Find<UI_Manager> ().Panel_In_Game_UI.activeSelf);
 		Session.Run ("click Input_Control.LeftPressed", "frames 53", "click Input_Control.LeftReleased");
@@ -72,7 +73,8 @@ public class Helpers_Tests
 	{
 		Session.Start (Session.Veteran);
 		Session.Play (1);
-		Session.Run ("click GlobalShare.PrepareScreenshot", "frames 3");
+		Session.Shoot (0.6f);
+		Session.Until (() => Session.Find<UI_Manager> ().Panel_Level_Completed.activeSelf);
 		GlobalShare share = Session.Find<GlobalShare> ();
 		Assert.Equal (Screen.width, share.Im.sprite.texture.width);
 		Assert.True (share.ImObj.activeSelf);

@@ -46,7 +46,7 @@ public class Level_Tools_Tests
 	public void The_walkthrough_path_has_a_lifted_node_per_piece_and_CorrectPathDirection_reverses_it ()
 	{
 		Build_And_Keep ();
-		Session.Run ("click AssignAndGenerateWalkthroughPath.GeneratePathNow", "new Fixer CorrectPathDirection", "set CorrectPathDirection.LocalPos", "frames 1",
+		Session.Run ("click AssignAndGenerateWalkthroughPath.GeneratePathNow", "new Fixer CorrectPathDirection", "frames 1",
 			"set CorrectPathDirection.Objs 000,001,002,003", "set CorrectPathDirection.ManualObjs true", "set CorrectPathDirection.enabled true", "frames 1");
 		Assert.Equal ("Track_0", ((Transform)Session.Get ("_WalkthroughPath_0:Transform.parent")).name);
 		for (int i = 0; i < 4; i++) Near (new Vector3 (0f, 2f, 12f - 4f * i), At ("0" + i));
@@ -108,7 +108,7 @@ public class Level_Tools_Tests
 		Assert.Equal (1, kept.transform.Cast<Transform> ().Count (t => t.name == "_WalkthroughPath_0"));
 		Near (new Vector3 (0f, 5f, 8f), At ("002"));
 		Session.Run ("new 0000", "new 0001", "new 0002", "set 0001:Transform.position.z 5", "set 0002:Transform.position.z 10",
-			"new Fixer CorrectPathDirection", "set CorrectPathDirection.Objs", "set CorrectPathDirection.LocalPos", "frames 1",
+			"new Fixer CorrectPathDirection", "frames 1",
 			"set CorrectPathDirection.TotalNodes 3", "set CorrectPathDirection.enabled true", "frames 1");
 		for (int i = 0; i < 3; i++) Near (new Vector3 (0f, 0f, 10f - 5f * i), At ("0" + i));
 	}
@@ -143,7 +143,7 @@ public class Level_Tools_Tests
 			"set AssignStartBlock.LocalPos.z 2", "set AssignStartBlock.LocalScale.y 3", "frames 1", "set AssignStartBlock.enabled true", "frames 2",
 			"new End", "new Post My_Ends Assign_End", "set My_Ends.Ends Post", "new Walkway Downward_Skywalk",
 			"new Board MeshRenderer Assign_Materials", "new Leg MeshRenderer", "set Leg:Transform.parent Board", "set Assign_Materials.Set_Mat true",
-			"new A BoxCollider", "new B BoxCollider", "new Cleaner Destroy_Objects", "set Destroy_Objects.Objs A,B");
+			"new A BoxCollider", "new B BoxCollider", "new Cleaner Destroy_Objects");
 		Material mat = new Material ((Shader)null);
 		Session.Find<Assign_Materials> ().Mat = mat;
 		Session.Run ("frames 1");
@@ -156,10 +156,12 @@ public class Level_Tools_Tests
 		Assert.Equal (-0.001f, At ("Walkway").y, 5);
 		Assert.All (Session.Find<Assign_Materials> ().Objs, r => Assert.Same (mat, r.material));
 		Assert.Equal (2, Session.Find<Assign_Materials> ().Objs.Length);
-		Assert.False (GameObject.Find ("A").GetComponent<BoxCollider> ());
-		Assert.True (GameObject.Find ("B").GetComponent<BoxCollider> ());
-		Session.Run ("frames 2");
-		Assert.False (GameObject.Find ("B").GetComponent<BoxCollider> ());
+		// The cleaner collects every box collider itself, hiding each, and destroys one a frame.
+		Destroy_Objects cleaner = Session.Find<Destroy_Objects> ();
+		Assert.True (cleaner.Objs.Count == 1 && !cleaner.Objs[0] && GameObject.Find ("B").GetComponent<BoxCollider> ());
+		Session.Run ("frames 3");
+		Assert.True (cleaner.Objs.Count == 2 && !cleaner.Objs[1] && !cleaner.enabled);
+		Assert.Null (GameObject.Find ("B"));
 		Assert.Equal (-0.001f, At ("Walkway").y, 5);
 	}
 }

@@ -65,6 +65,8 @@ public class Menu_Store_Tests
 		To_Scene ("click Store_Script.OnClick_Play", 1);
 		Assert.True (On ("Main_Menu.Panel_Level_Choice"));
 		Assert.True (On ("Detect_Exit_Button.ExitButton"));
+		Session.Run ("click Main_Menu.Close_Level_Choice");
+		Assert.False (On ("Main_Menu.Panel_Level_Choice"));
 		To_Scene ("click Main_Menu.Select_Level 3", 3);
 		Assert.Equal (3, Int ("Selected_Level"));
 		Assert.Equal (0, PlayerPrefs.GetInt ("GameMode", -1));
@@ -139,8 +141,9 @@ public class Menu_Store_Tests
 		Assert.Equal (new[] { 0, 1, 1, 1 }, new[] { "Credits", "TotalLasers", "TotalStops", "TotalJumps" }.Select (Int));
 		Session.Run ("click Store_Script.OnClick_Settings");
 		Assert.True (On ("SettingsCanvas.Panel_Settings"));
-		Session.Run ("click Store_Script.On_More_Games_Clicked Store", "click Store_Script.Track_VideoAd_Button",
+		Session.Run ("click SettingsCanvas.CloseSettings", "click Store_Script.On_More_Games_Clicked Store", "click Store_Script.Track_VideoAd_Button",
 			"click Store_Script.Track_VideoAd_PopupButton", "click VideoAd_For_ExtraCredits.ShowVideoAd");
+		Assert.False (On ("SettingsCanvas.Panel_Settings"));
 		Assert.Contains ("application: open https://play.google.com/", Session.Output.ToString ());
 		Assert.True (Session.Logged ("PromotionClicks", "MoreGames"));
 		Assert.True (Session.Logged ("RewardedVideo", "Store_VideoAd_Button"));
@@ -160,12 +163,19 @@ public class Menu_Store_Tests
 		To_Scene ("click Main_Menu.Open_Store", 2);
 		Billing.Paid_For_Test.Add ("unlock_all");
 		Billing.Paid_For_Test.Add ("all_levels");
-		Session.Run ("click Store_Script.OnClick_UnlockAll", "click Unity_IAP.BuyAllLevels");
+		Session.Run ("click Store_Script.OnClick_UnlockAll");
 		Assert.False (On ("Store_Script.ButtonUnlockAll"));
 		Assert.All (new[] { "Ball_2_Status", "Ball_3_Status", "Ball_4_Status", "IsPurchaseTrack_1", "IsPurchaseTrack_2" }, k => Assert.Equal (1, Int (k)));
+		// All levels, from the button in play.
+		To_Scene ("click Store_Script.OnClick_Play", 1);
+		To_Scene ("click Main_Menu.Select_Level 1", 3);
+		Session.Run ("click UI_Manager.On_Click_Purchase_All_Levels");
 		Assert.Equal (150, Int ("Levels_Played"));
 		PlayerPrefs.Reload ();
-		To_Scene ("click Store_Script.OnClick_MainMenu", 1);
+		Session.Run ("click UI_Manager.On_Click_Pause");
+		Session.Run ("click UI_Manager.On_Click_Main_Menu");
+		Session.Until (() => Session.Scene == 1, 600);
+		Engine.Frames (2);
 		Assert.False (On ("Button_All_Levels:CheckPurchase_Levels.gameObject"));
 		To_Scene ("click Main_Menu.Open_Store", 2);
 		Assert.False (On ("Store_Script.ButtonUnlockAll"));
