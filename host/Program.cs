@@ -109,6 +109,17 @@ public static class Program
 		return found;
 	}
 
+	/// <summary>Type or Object:Type: the scene's component of that type, or the one on that scene object.</summary>
+	static object Target (string spec, Type type)
+	{
+		int colon = spec.IndexOf (':');
+		if (colon < 0) return Target (type);
+		GameObject go = Scene_Objects ().FirstOrDefault (g => g.name == spec.Substring (0, colon));
+		object owner = go == null ? null : go.GetComponent (type);
+		if (owner == null) throw new ArgumentException ("no " + type.Name + " on a scene object " + spec.Substring (0, colon));
+		return owner;
+	}
+
 	static GameObject[] Scene_Objects ()
 	{
 		return With_Children (UnityEngine.Object.FindObjectsOfType<Transform> ().Select (t => t.root.gameObject)
@@ -123,12 +134,13 @@ public static class Program
 	static void Click (string handler, string[] args)
 	{
 		int dot = handler.LastIndexOf ('.');
-		Type type = Find_Type (handler.Substring (0, dot));
+		string spec = handler.Substring (0, dot);
+		Type type = Find_Type (spec.Substring (spec.IndexOf (':') + 1));
 		string name = handler.Substring (dot + 1);
 		MethodInfo m = type.GetMethods (BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
 			.FirstOrDefault (x => x.Name == name && x.GetParameters ().Length == args.Length);
 		if (m == null) throw new ArgumentException ("no public handler " + handler + " taking " + args.Length + " argument(s)");
-		object target = m.IsStatic ? null : Target (type);
+		object target = m.IsStatic ? null : Target (spec, type);
 		// A dimmed button (its CanvasGroup, or one above it, not interactable) takes no tap.
 		for (Transform t = target is Component ? ((Component)target).transform : null; t != null; t = t.parent) {
 			CanvasGroup group = t.GetComponent<CanvasGroup> ();
@@ -159,14 +171,8 @@ public static class Program
 	static void Walk (string path, out object owner, out MemberInfo member)
 	{
 		string[] parts = path.Split ('.');
-		int colon = parts[0].IndexOf (':');
-		Type type = Find_Type (parts[0].Substring (colon + 1));
-		if (colon < 0) owner = Target (type);
-		else {
-			GameObject go = Scene_Objects ().FirstOrDefault (g => g.name == parts[0].Substring (0, colon));
-			owner = go == null ? null : go.GetComponent (type);
-			if (owner == null) throw new ArgumentException ("no " + type.Name + " on a scene object " + parts[0].Substring (0, colon));
-		}
+		Type type = Find_Type (parts[0].Substring (parts[0].IndexOf (':') + 1));
+		owner = Target (parts[0], type);
 		member = null;
 		for (int i = 1; i < parts.Length; i++) {
 			if (member != null) {
