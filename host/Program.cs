@@ -168,6 +168,11 @@ public static class Program
 		return m is FieldInfo ? ((FieldInfo)m).GetValue (target) : ((PropertyInfo)m).GetValue (target);
 	}
 
+	static void Write (MemberInfo m, object target, object value)
+	{
+		if (m is FieldInfo) ((FieldInfo)m).SetValue (target, value); else ((PropertyInfo)m).SetValue (target, value);
+	}
+
 	static void Walk (string path, out object owner, out MemberInfo member)
 	{
 		string[] parts = path.Split ('.');
@@ -200,14 +205,14 @@ public static class Program
 		Walk (path, out owner, out member);
 		Type type = member is FieldInfo ? ((FieldInfo)member).FieldType : ((PropertyInfo)member).PropertyType;
 		object value = Parse (type, text);
-		if (member is FieldInfo) ((FieldInfo)member).SetValue (owner, value); else ((PropertyInfo)member).SetValue (owner, value);
+		Write (member, owner, value);
 		Console.WriteLine (path + " = " + Show (Read (member, owner)));
 		// A member of a struct (transform.position.y) was set on a copy: the copy goes back to its holder.
 		for (string p = path; owner != null && owner.GetType ().IsValueType; ) {
 			value = owner;
 			p = p.Substring (0, p.LastIndexOf ('.'));
 			Walk (p, out owner, out member);
-			if (member is FieldInfo) ((FieldInfo)member).SetValue (owner, value); else ((PropertyInfo)member).SetValue (owner, value);
+			Write (member, owner, value);
 		}
 	}
 

@@ -36,9 +36,6 @@ public class Gameplay_Tests
 		Session.Until (() => UI.Panel_In_Game_UI.activeSelf);
 	}
 
-	/// <summary>A shot with this power on the right-hand slider, the ball left moving.</summary>
-	static void Hit (string power) { Session.Run ("set Input_Control.SliderRight.value " + power, "click Input_Control.OnSliderChange", "click Input_Control.On_Shoot_Click"); }
-
 	static int Count (string name, string key) { return FirebaseAnalytics.Events.Count (e => e.Name == name && e.Parameters.ContainsKey (key)); }
 
 	static void Online () { typeof (UI_Manager).GetField ("HasInternetConnection", BindingFlags.NonPublic | BindingFlags.Instance).SetValue (UI, true); }
@@ -232,7 +229,7 @@ public class Gameplay_Tests
 	{
 		Play (1);
 		for (int i = 1; i < Tracks.Max_Hits; i++) Session.Shoot (0.1f);
-		Hit ("0.1");
+		Session.Hit (0.1f);
 		Engine.Frames (5);
 		Assert.True (UI.Shots_Left == 0 && !UI.Panel_Level_Failed.activeSelf);
 		Engine.Frames (60);
@@ -314,7 +311,7 @@ public class Gameplay_Tests
 	public void Pause_freezes_the_ball_resume_goes_on_and_main_menu_opens_the_level_choice ()
 	{
 		Play (1);
-		Hit ("0.3");
+		Session.Hit (0.3f);
 		Engine.Frames (5);
 		Session.Run ("click UI_Manager.On_Click_Pause");
 		Assert.True (Time.timeScale == 0f && UI.Panel_Pause.activeSelf && !UI.Panel_In_Game_UI.activeSelf);
@@ -434,7 +431,7 @@ public class Gameplay_Tests
 		Session.Run ("click Input_Control.LeftReleased");
 		Engine.Frames (3);
 		Assert.True (IC.OutputVector.position.magnitude > 100f, IC.OutputVector.position.ToString ());
-		Hit ("0.3");
+		Session.Hit (0.3f);
 		Engine.Frames (5);
 		Session.Run ("click Input_Control.TouchAreaIn", "click Input_Control.TouchAreaOut");
 		Engine.Frames (2);
@@ -464,7 +461,7 @@ public class Gameplay_Tests
 		Play (4, "TotalLasers", 1, "TotalStops", 1);
 		Session.Run ("click PowerUp_Controller.OnPopup_Enabled", "click Powerup_Laser_Selection.OnClickMe", "click PowerUp_Controller.OnPopup_Disabled", "frames 60",
 			"click PowerUp_Controller.OnPopup_Enabled", "click Powerup_Stop_Selection.OnClickMe", "click PowerUp_Controller.OnPopup_Disabled");
-		Hit ("0.3");
+		Session.Hit (0.3f);
 		Engine.Frames (5);
 		Session.Run ("click Input_Control.TouchAreaIn", "click Input_Control.TouchAreaOut");
 		Assert.True (IC.BallR.IsSleeping ());

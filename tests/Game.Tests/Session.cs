@@ -83,11 +83,17 @@ public static class Session
 		Until (() => Find<UI_Manager> ().Panel_In_Game_UI.activeSelf);
 	}
 
-	/// <summary>Sets the power on the player's slider and shoots, then runs until the ball rests.</summary>
-	public static void Shoot (float power)
+	/// <summary>Sets the power on the player's slider and shoots, the ball left moving.</summary>
+	public static void Hit (float power)
 	{
 		string slider = PlayerPrefs.GetInt ("ControlSide", 0) == 0 ? "SliderLeft" : "SliderRight";
 		Run ("set Input_Control." + slider + ".value " + power.ToString (System.Globalization.CultureInfo.InvariantCulture), "click Input_Control.OnSliderChange", "click Input_Control.On_Shoot_Click");
+	}
+
+	/// <summary>A shot (Hit), then runs until the ball rests.</summary>
+	public static void Shoot (float power)
+	{
+		Hit (power);
 		Engine.Frames (3);
 		Until (() => Find<Input_Control> () == null || !Find<Input_Control> ().enabled || Find<Input_Control> ().BallR.IsSleeping ());
 		Engine.Frames (2);
