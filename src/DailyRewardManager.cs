@@ -83,15 +83,14 @@ public class DailyRewardManager : MonoBehaviour
 		}
 		
 		// A stored version below the current one shows the update prompt, and the reward check
-		// waits for its OK; the stored value 0 means a first install. float.Parse throws on
-		// versions like "1.2.3".
-		if (PlayerPrefs.GetFloat ("CurrentVersion", 0) < float.Parse (Application.version) && PlayerPrefs.GetFloat ("CurrentVersion", 0) != 0)
+		// waits for its OK; the stored value 0 means a first install.
+		if (PlayerPrefs.GetFloat ("CurrentVersion", 0) < Version_Number () && PlayerPrefs.GetFloat ("CurrentVersion", 0) != 0)
 		{
 			UpdatePopup.SetActive (true);
 		} 
 		else
 		{
-			PlayerPrefs.SetFloat ("CurrentVersion", float.Parse (Application.version));
+			PlayerPrefs.SetFloat ("CurrentVersion", Version_Number ());
 			PlayerPrefs.Save ();
 			UpdatePopup.SetActive (false);
 			CompareDates ();
@@ -110,9 +109,19 @@ public class DailyRewardManager : MonoBehaviour
 	public void OnUpdaetPopup_OK ()
 	{
 		UpdatePopup.SetActive (false);
-		PlayerPrefs.SetFloat ("CurrentVersion", float.Parse (Application.version));
+		PlayerPrefs.SetFloat ("CurrentVersion", Version_Number ());
 		PlayerPrefs.Save ();
 		CompareDates ();
+	}
+
+	/// <summary>
+	/// The app version as a number from its first two parts, read the same in every locale:
+	/// "1.2.3" gives 1.2.
+	/// </summary>
+	static float Version_Number ()
+	{
+		string[] parts = Application.version.Split ('.');
+		return float.Parse (parts [0] + "." + (parts.Length > 1 ? parts [1] : "0"), System.Globalization.CultureInfo.InvariantCulture);
 	}
 	/// <summary>
 	/// Checked field by field: a later year, month or day means a new day. A month change with a

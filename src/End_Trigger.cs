@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Ends the level when the ball enters this trigger, then turns itself off so it fires only once.
+/// Ends the level when the ball enters this trigger, then turns its collider off so it fires only once.
 /// </summary>
 public class End_Trigger
     : MonoBehaviour
@@ -22,7 +22,7 @@ public class End_Trigger
         GameObject _Go = (GameObject)Instantiate(Audio_Applause, Vector3.zero, Quaternion.identity);
         Sound_App = _Go.GetComponent<AudioSource>();
         // The magnet is spawned at this trigger's pose and parented briefly so local scale can be
-        // reset to one, then detached so it stays when this object is disabled.
+        // reset to one, then detached from this object.
         MagnetObj = (GameObject)Instantiate(Camera.main.gameObject.GetComponent<Start_Game>().MagnetPrefab, transform.position, transform.rotation);
         MagnetObj.transform.SetParent(transform);
         MagnetObj.name = Camera.main.gameObject.GetComponent<Start_Game>().MagnetPrefab.name;
@@ -48,9 +48,10 @@ public class End_Trigger
             GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("AudioVolume", 1f);
             GetComponent<AudioSource>().Play();
             // Applause starts 0.2 seconds after the goal sound; its source lives on a separate
-            // spawned object, so disabling this one does not stop it.
+            // spawned object. Only the collider is turned off, as deactivating this object would
+            // cut off the goal sound.
             Invoke("Play_Applause", 0.2f);
-            gameObject.SetActive(false);
+            GetComponent<Collider>().enabled = false;
         }
     }
 

@@ -49,6 +49,12 @@ public class GlobalShare
         // ReadPixels needs the frame fully rendered, hence waiting for end of frame.
         yield return new WaitForEndOfFrame();
 
+        // The last screenshot's sprite and texture are released before a new one is made.
+        if (screenTexture) {
+            Destroy(Im.sprite);
+            Destroy(screenTexture);
+        }
+
         // Create a texture the size of the screen, RGB24 format
         screenTexture = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, true);
 

@@ -17,8 +17,8 @@ public class SplineAnimator : MonoBehaviour {
         // the end after 1/speed seconds.
         passedTime += Time.deltaTime * speed;
 
-        transform.position = spline.GetPositionOnSpline(WrapValue(passedTime + offSet * Time.deltaTime, 0f, 1f, wrapMode));
-        transform.rotation = spline.GetOrientationOnSpline(WrapValue(passedTime + offSet * Time.deltaTime, 0f, 1f, wrapMode));
+        transform.position = spline.GetPositionOnSpline(WrapValue(passedTime + offSet, 0f, 1f, wrapMode));
+        transform.rotation = spline.GetOrientationOnSpline(WrapValue(passedTime + offSet, 0f, 1f, wrapMode));
        
     }
 

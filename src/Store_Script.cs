@@ -558,12 +558,13 @@ public class Store_Script : MonoBehaviour
     }
 
     /// <summary>
-    /// Unlike Add_Laser, this does not call PlayerPrefs.Save here.
+    /// Saves at once, like Add_Laser, so the bought stop is kept with the spent credits.
     /// </summary>
     void Add_Stops()
     {
         TotalStops++;
         PlayerPrefs.SetInt("TotalStops", TotalStops);
+        PlayerPrefs.Save();
         Check_Stops();
     }
     
@@ -603,12 +604,13 @@ public class Store_Script : MonoBehaviour
     }
 
     /// <summary>
-    /// Also skips PlayerPrefs.Save; the key matches the "TotalJumps" read in Start.
+    /// Also saves at once; the key matches the "TotalJumps" read in Start.
     /// </summary>
     void Add_Jump()
     {
         TotalJump++;
         PlayerPrefs.SetInt("TotalJumps", TotalJump);
+        PlayerPrefs.Save();
         Check_Jump();
     }
 

@@ -210,6 +210,8 @@ namespace UnityEngine
 					foreach (Coroutine co in coroutines) if (co.owner == (object)mb) co.stopped = true;
 				}
 			}
+			// As in Unity, a deactivated object's audio stops.
+			if (!became_active) foreach (AudioSource source in Hierarchy (go).SelectMany (g => g.components.OfType<AudioSource> ())) source.Stop ();
 		}
 
 		internal static void Enabled_Changed (Behaviour b, bool became_enabled)

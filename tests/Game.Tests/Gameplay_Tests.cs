@@ -56,6 +56,9 @@ public class Gameplay_Tests
 		float z = path.transform.position.z, x2 = path.SA.speed;
 		Engine.Frames (10);
 		Assert.True (path.transform.position.z > z && Mathf.Abs (path.transform.position.y - 3f) < 0.01f, path.transform.position.ToString ());
+		path.SA.offSet = 0.25f;
+		Engine.Frames (2);
+		Assert.InRange (Vector3.Distance (path.SA.spline.GetPositionOnSpline (path.SA.passedTime + 0.25f), path.transform.position), 0f, 0.01f);
 		foreach (string s in new[] { "x3", "x1", "x2" }) {
 			Session.Run ("click Walkthrough_Speed_Controller.Apply_Next_Speed");
 			Assert.Equal ("Speed : " + s, Session.Get ("Walkthrough_Speed_Controller.TxtSpeed.text"));
@@ -138,7 +141,8 @@ public class Gameplay_Tests
 		Assert.Equal (100, PlayerPrefs.GetInt ("Credits"));
 		Assert.Equal (1, PlayerPrefs.GetInt ("Levels_Played"));
 		Assert.Equal (1, PlayerPrefs.GetInt ("Best_Shots_1"));
-		Assert.Equal (1f, Session.Find<Track_Data> ().transform.Find ("Goal").GetComponent<AudioSource> ().volume);
+		AudioSource goal = Session.Find<Track_Data> ().transform.Find ("Goal").GetComponent<AudioSource> ();
+		Assert.True (goal.volume == 1f && goal.isPlaying);
 		Session.Run ("click VideoAd_For_DoubleReward.ShowVideoAd");
 		Assert.Equal (200, PlayerPrefs.GetInt ("Credits"));
 	}

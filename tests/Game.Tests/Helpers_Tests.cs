@@ -160,6 +160,9 @@ public class Helpers_Tests
 		Transform popup = Session.Find<UI_Manager> ().PopupFirstControls.transform, ring = Session.Find<Ring_Animation> ().transform;
 		Assert.Equal (popup.parent.childCount - 1, popup.GetSiblingIndex ());
 		Assert.True (GameObject.Find ("Rail_Rider").transform.position.x < 21f && GameObject.Find ("Rail_Rider").GetComponent<Rigidbody> ().velocity.x < 0f);
+		// On the rail itself there is no pull.
+		Session.Run ("set Rail_Rider:Transform.position.x 20", "set Rail_Rider:Rigidbody.velocity.x 0", "frames 5");
+		Assert.Equal (new Vector3 (20f, 0f, 5f), GameObject.Find ("Rail_Rider").transform.position);
 		Assert.Equal (GameObject.Find ("Ring_PosLeft").transform.position, ring.position);
 		Session.Run ("frames 5", "click UI_Manager.SetFirst_ButtonControls");
 		float big = 0f, faint = 1f, drop = 0f;

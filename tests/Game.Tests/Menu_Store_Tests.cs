@@ -88,6 +88,11 @@ public class Menu_Store_Tests
 		Session.Run ("scene 1", "frames 3");
 		Assert.False (On ("DailyRewardManager.UpdatePopup"));
 		Assert.False (On ("DailyRewardManager.DailyRewardPoup"));
+		// A three-part version is read by its first two parts.
+		Session.Run ("set Application.version 1.2.3", "scene 1", "frames 3");
+		Assert.True (On ("DailyRewardManager.UpdatePopup"));
+		Session.Run ("click DailyRewardManager.OnUpdaetPopup_OK");
+		Assert.Equal (1.2f, PlayerPrefs.GetFloat ("CurrentVersion"));
 	}
 
 	[Fact]
