@@ -101,7 +101,7 @@ public class AssignAndGenerateWalkthroughPath : MonoBehaviour
 		ClearPath ();
 
 		// Throws when TrackObjs is empty, because the parent is placed from the first entry.
-		goParent = (GameObject)Instantiate (PrefabPath, new Vector3 (TrackObjs [0].position.x, TrackObjs [0].position.y + 1.5f, TrackObjs [0].position.z), Quaternion.identity);
+		goParent = Instantiate (PrefabPath, new Vector3 (TrackObjs [0].position.x, TrackObjs [0].position.y + 1.5f, TrackObjs [0].position.z), Quaternion.identity);
 
 		goParent.transform.SetParent (transform);
 
@@ -115,7 +115,7 @@ public class AssignAndGenerateWalkthroughPath : MonoBehaviour
 
 		{
 
-			GameObject goPath = (GameObject)Instantiate (ObjPath, TrackObjs [i].position, Quaternion.identity);
+			GameObject goPath = Instantiate (ObjPath, TrackObjs [i].position, Quaternion.identity);
 
 			goPath.transform.SetParent (goParent.transform);
 

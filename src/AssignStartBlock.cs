@@ -34,7 +34,7 @@ public class AssignStartBlock : MonoBehaviour
 		g.transform.SetParent (StartObj);
 		if (StartObj && StartObj.name.Contains ("Start"))
 		{
-			GameObject goPiece = (GameObject)Instantiate (Piece);
+			GameObject goPiece = Instantiate (Piece);
 			goPiece.name = Piece.name;
 
 			goPiece.transform.SetParent (StartObj);

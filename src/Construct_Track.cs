@@ -101,7 +101,7 @@ public class Construct_Track : MonoBehaviour
 		Total_Tracks = TL.Track_Objs.Count;
 
 		Total_Ends = TL.End_Objss.Count;
-		GameObject g = (GameObject)Instantiate (TL.EmptyObject, Vector3.zero, Quaternion.identity);
+		GameObject g = Instantiate (TL.EmptyObject, Vector3.zero, Quaternion.identity);
 		Track_Parent = g.transform;
 		Track_Parent.name = "Track_" + Track_Number.ToString ();
 
@@ -118,7 +118,7 @@ public class Construct_Track : MonoBehaviour
 	{
 
 		Current_Track_Number++;
-		GameObject g = (GameObject)Instantiate (TL.Start_Obj, Track_Parent.position, Track_Parent.rotation);
+		GameObject g = Instantiate (TL.Start_Obj, Track_Parent.position, Track_Parent.rotation);
 		g.transform.SetParent (Track_Parent);
 		g.name = "_" + TL.Start_Obj.name;
 		Current_Track_Objs.Add (g.transform);
@@ -140,7 +140,7 @@ public class Construct_Track : MonoBehaviour
 
 		int i = Random.Range (0, Total_Ends);
 
-		GameObject g = (GameObject)Instantiate (TL.End_Objss [i], Current_Parent.position, Current_Parent.rotation);
+		GameObject g = Instantiate (TL.End_Objss [i], Current_Parent.position, Current_Parent.rotation);
 		g.transform.SetParent (Track_Parent);
 		g.name = "_" + TL.End_Objss [i].name;
 		Current_Track_Objs.Add (g.transform);
@@ -164,7 +164,7 @@ public class Construct_Track : MonoBehaviour
 
 		int i = Random.Range (0, Total_Tracks);
 
-		GameObject g = (GameObject)Instantiate (TL.Track_Objs [i], Current_Parent.position, Current_Parent.rotation);
+		GameObject g = Instantiate (TL.Track_Objs [i], Current_Parent.position, Current_Parent.rotation);
 		g.transform.SetParent (Track_Parent);
 		g.name = TL.Track_Objs [i].name;
 		Current_Track_Objs.Add (g.transform);

@@ -224,7 +224,7 @@ public class DailyRewardManager : MonoBehaviour
 		}
 
 		// Spawns the BestRecord resource effect at ParticlePos.
-		GameObject g = (GameObject)Instantiate (Resources.Load ("BestRecord")as GameObject);
+		GameObject g = Instantiate (Resources.Load ("BestRecord") as GameObject);
 		g.transform.position = ParticlePos.position;
 	}
 	public void OnRewardDoubled ()

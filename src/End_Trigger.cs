@@ -19,11 +19,10 @@ public class End_Trigger
 
         // -----
 
-        GameObject _Go = (GameObject)Instantiate(Audio_Applause, Vector3.zero, Quaternion.identity);
-        Sound_App = _Go.GetComponent<AudioSource>();
+        Sound_App = Instantiate(Audio_Applause, Vector3.zero, Quaternion.identity).GetComponent<AudioSource>();
         // The magnet is spawned at this trigger's pose and parented briefly so local scale can be
         // reset to one, then detached from this object.
-        MagnetObj = (GameObject)Instantiate(Camera.main.gameObject.GetComponent<Start_Game>().MagnetPrefab, transform.position, transform.rotation);
+        MagnetObj = Instantiate(Camera.main.gameObject.GetComponent<Start_Game>().MagnetPrefab, transform.position, transform.rotation);
         MagnetObj.transform.SetParent(transform);
         MagnetObj.name = Camera.main.gameObject.GetComponent<Start_Game>().MagnetPrefab.name;
         MagnetObj.transform.localScale = Vector3.one;

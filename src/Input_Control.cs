@@ -174,8 +174,7 @@ public class Input_Control : MonoBehaviour {
 		BallR = Ball.GetComponent <Rigidbody> ();
 		ContinueAfterFail = false;
 		// Instantiate audio source component 
-		GameObject AS = (GameObject)Instantiate(Audio_Hit, Vector3.zero, Quaternion.identity);
-		Hit_Sound = AS.GetComponent<AudioSource> ();
+		Hit_Sound = Instantiate(Audio_Hit, Vector3.zero, Quaternion.identity).GetComponent<AudioSource> ();
 
 		// -1 is Unity's SleepTimeout.NeverSleep.
 		Screen.sleepTimeout = -1;					// For turning off screen sleep

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 /// </summary>
 public class Store_Script : MonoBehaviour
 {    
-    [HeaderAttribute("Store UI")]
+    [Header("Store UI")]
     public Image ImHeader_Balls;
     public Image ImHeader_Tracks;
     public Image ImHeader_Powerups;
@@ -23,7 +23,7 @@ public class Store_Script : MonoBehaviour
     public GameObject SectionTrack;
     public GameObject SectionPowerups;
 
-    [HeaderAttribute("Section Ball")]
+    [Header("Section Ball")]
     public List<GameObject> Balls;
     public GameObject Button_BallSelected;
     public GameObject Button_BallPurchase;
@@ -35,7 +35,7 @@ public class Store_Script : MonoBehaviour
     public int PriceBall;
     public int TotalBalls;
 
-    [HeaderAttribute("Section Track")]
+    [Header("Section Track")]
     public List<GameObject> Tracks;
     public GameObject Button_TrackSelected;
     public GameObject Button_TrackPurchase;
@@ -47,7 +47,7 @@ public class Store_Script : MonoBehaviour
     public int PriceTrack;
     public int TotalTracks;
 
-    [HeaderAttribute("Section Powerup")]
+    [Header("Section Powerup")]
     public GameObject ImCounterLaser;
     public GameObject ImPlusLaser;
     public Text TextCounterLaser;
@@ -69,7 +69,7 @@ public class Store_Script : MonoBehaviour
     public int PriceJump;
     public Text TPriceJump;
 
-    [HeaderAttribute("Other Elements")]
+    [Header("Other Elements")]
     public static bool Level_Request;
     public GameObject ButtonUnlockAll;
     public GameObject Popup_Coins;

@@ -38,6 +38,7 @@ namespace UnityEngine
 		public static Object Instantiate (Object original) { return Engine.Clone (original, false, default (Vector3), default (Quaternion)); }
 		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation) { return Engine.Clone (original, true, position, rotation); }
 		public static T Instantiate<T> (T original) where T : Object { return (T)Instantiate ((Object)original); }
+		public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate ((Object)original, position, rotation); }
 
 		public static void Destroy (Object obj) { Destroy (obj, 0f); }
 		public static void Destroy (Object obj, float t) { if (obj) Engine.Destroy_Later (obj, t); }
