@@ -28,10 +28,8 @@ public class CorrectPathDirection : MonoBehaviour
 			Objs.Add (GameObject.Find ("0000").transform);
 			for (int i = 1; i <= TotalNodes; i++)
 			{
-				GameObject go = null;
-				string Obj_N = string.Empty;
-				Obj_N = "0000 (" + i + ")";
-				go = GameObject.Find (Obj_N);
+				string Obj_N = "0000 (" + i + ")";
+				GameObject go = GameObject.Find (Obj_N);
 				if (go)
 					{
 						Objs.Add (go.transform);
@@ -56,8 +54,7 @@ public class CorrectPathDirection : MonoBehaviour
 			{
 				for (int i = 0; i < TotalNodes; i++)
 				{
-					GameObject go = null;
-					string Cur_N = string.Empty;
+					string Cur_N;
 					if (i < 10)
 					{
 						Cur_N = "000" + i;
@@ -66,7 +63,7 @@ public class CorrectPathDirection : MonoBehaviour
 					{
 						Cur_N = "00" + i;					
 					}
-					go = GameObject.Find (Cur_N);
+					GameObject go = GameObject.Find (Cur_N);
 					if (go)
 					{
 						Objs.Add (go.transform);

@@ -36,10 +36,9 @@ public class DailyRewardManager : MonoBehaviour
 		RewardMonth = PlayerPrefs.GetInt ("RewardMonth", 1);
 		RewardYear = PlayerPrefs.GetInt ("RewardYear", 2017);
 		CollectedRewards = PlayerPrefs.GetInt ("CollectedRewards", 0);
-		int value = 0;
 		// Integer division rounds down to a block of five days: 7 collected gives days 6 to 10,
 		// and 5 gives days 6 to 10.
-		value = CollectedRewards/5 * 5 + 1; 
+		int value = CollectedRewards/5 * 5 + 1; 
 		for (int i = 0; i < RewardButtons.Count; i++)
 		{
 			RewardButtons [i].DayValue = value + i;

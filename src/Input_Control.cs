@@ -176,8 +176,7 @@ public class Input_Control : MonoBehaviour {
 		// Instantiate audio source component 
 		Hit_Sound = Instantiate(Audio_Hit, Vector3.zero, Quaternion.identity).GetComponent<AudioSource> ();
 
-		// -1 is Unity's SleepTimeout.NeverSleep.
-		Screen.sleepTimeout = -1;					// For turning off screen sleep
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;					// For turning off screen sleep
 
 		Power_Parent.SetActive(false);
 		// Waits a second so the ball's starting position is taken after it settles.

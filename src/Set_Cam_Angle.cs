@@ -21,7 +21,7 @@ public class Set_Cam_Angle : MonoBehaviour {
 		Vector3 EularRotation = transform.localEulerAngles;
 		EularRotation.x = Default_X;
 		transform.localEulerAngles = EularRotation;
-		Target_Euler.x = 25;
+		Target_Euler.x = Default_X;
 	}
 	void OnTriggerEnter(Collider C){
 		if(C.gameObject.tag == "Points"){

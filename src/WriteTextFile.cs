@@ -23,7 +23,7 @@ public class WriteTextFile : MonoBehaviour
 
 			// Loads Track_1 to Track_150 and writes one "Level N = Max_Hits" line each; a missing
 			// resource throws.
-			for (int i = 1; i <= 150; i++)
+			for (int i = 1; i <= MaximumLevelManager.MaxTotalLevels; i++)
 			{
 				G = Resources.Load ("Track_" + i) as GameObject;
 				T += "Level " + i + " = " + G.GetComponent<Track_Data> ().LD.Max_Hits;
