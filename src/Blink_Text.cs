@@ -8,7 +8,7 @@ public class Blink_Text : MonoBehaviour {
 	public Color Col_Blank;
 	public bool Start_On_Start;
 	public float Speed;
-	Text Im;
+	Text Txt;
 	bool Activate;
 	public int Dir;
 
@@ -16,8 +16,8 @@ public class Blink_Text : MonoBehaviour {
 	{	
 		// Disabled until Start_Blink; only Start_Blink re-enables it.
 		enabled = false;
-		Im = GetComponent <Text> ();
-		Im.color = Col_Blank;
+		Txt = GetComponent <Text> ();
+		Txt.color = Col_Blank;
 		if (Start_On_Start)
 		{
 			Start_Blink();
@@ -30,9 +30,9 @@ public class Blink_Text : MonoBehaviour {
 		{
 			if (Dir == 0)
 			{
-				Im.color = Color.Lerp (Im.color, Max_Col, Speed * Time.deltaTime);
+				Txt.color = Color.Lerp (Txt.color, Max_Col, Speed * Time.deltaTime);
 				// Lerp only approaches the target, so direction flips within 0.05 alpha of it.
-				if (Im.color.a >= Max_Col.a - (0.05f))
+				if (Txt.color.a >= Max_Col.a - (0.05f))
 				{
 					Dir = 1;
 				}
@@ -40,8 +40,8 @@ public class Blink_Text : MonoBehaviour {
 			}
 			else
 			{
-				Im.color = Color.Lerp (Im.color, Min_Col, Speed * Time.deltaTime);
-				if (Im.color.a <= Min_Col.a + (0.05f))
+				Txt.color = Color.Lerp (Txt.color, Min_Col, Speed * Time.deltaTime);
+				if (Txt.color.a <= Min_Col.a + (0.05f))
 				{
 					Dir = 0;
 				}
@@ -54,7 +54,7 @@ public class Blink_Text : MonoBehaviour {
 		Dir = 0;
 		enabled = true;
 		// Starts from Min_Col and fades toward Max_Col first.
-		Im.color = Min_Col;
+		Txt.color = Min_Col;
 		Activate = true;
 	}
 
@@ -62,6 +62,6 @@ public class Blink_Text : MonoBehaviour {
 	{
 		enabled = false;
 		Activate = false;
-		Im.color = Col_Blank;
+		Txt.color = Col_Blank;
 	}
 }

@@ -8,7 +8,7 @@ public class Powerup_Stop_InUse : MonoBehaviour {
 
 	public PowerUp_Controller PC;
 	public float T;
-	public Powerup_Stop_Selection PJS;
+	public Powerup_Stop_Selection PSS;
 	public bool hasNoted;
 	public Image ImOutline;
 	int StopDuration;
@@ -21,21 +21,21 @@ public class Powerup_Stop_InUse : MonoBehaviour {
 	/// Only a selected stop starts, spending one stored stop at that moment.
 	/// </summary>
 	public void StartStop(){
-		if(PJS.StopState == Powerup_Stop_Selection.Powerup_State.ReadyToUse){
-			PJS.StopState = Powerup_Stop_Selection.Powerup_State.Active;
+		if(PSS.StopState == Powerup_Stop_Selection.Powerup_State.ReadyToUse){
+			PSS.StopState = Powerup_Stop_Selection.Powerup_State.Active;
 			SwipeTouch.SetActive (true);
 			PlayerPrefs.SetInt ("TotalStops", PlayerPrefs.GetInt ("TotalStops", 0) -1);
 			PlayerPrefs.Save ();
 			hasNoted = false;
-			PJS.isActive = true;
-			PJS.isSelected = false;
-			StopDuration = PJS.MaxTime;
+			PSS.isActive = true;
+			PSS.isSelected = false;
+			StopDuration = PSS.MaxTime;
 			T = StopDuration;
 		}
 	}
 	void Update () {
 		// The timer pauses while the popup is open.
-		if(PJS.StopState == Powerup_Stop_Selection.Powerup_State.Active && PC.PopupEnabled == false){
+		if(PSS.StopState == Powerup_Stop_Selection.Powerup_State.Active && PC.PopupEnabled == false){
 			if (T > 0) {
 				T -= Time.deltaTime;
 				ImOutline.fillAmount = T / StopDuration;
@@ -52,7 +52,7 @@ public class Powerup_Stop_InUse : MonoBehaviour {
 					}
 					HandAnimation.SetActive (false);
 					hasNoted = true;
-					PJS.isActive = false;
+					PSS.isActive = false;
 					PC.RemovePowerUp (PowerUp_Controller.Powerups.Stop);
 				}
 			}
@@ -60,7 +60,7 @@ public class Powerup_Stop_InUse : MonoBehaviour {
 	}
 	public void CheckForStop(){
 		// Toggling isKinematic on and off clears the body's velocity, stopping the ball in place.
-		if(PJS.isActive){
+		if(PSS.isActive){
 			Ball.isKinematic = true;
 			Ball.isKinematic = false;
 		}
