@@ -177,7 +177,7 @@ public static class Gameplay
 		}
 	}
 
-	/// <summary>Jobs 19 and 24: occluders before the ball, the fades, the front panel, a rail, the environment.</summary>
+	/// <summary>Occluders before the ball, the fades, the front panel, a rail, the environment.</summary>
 	static void Helpers (List<GameObject> roots, GameObject cam_ui, GameObject follower, GameObject blocking)
 	{
 		// The check looks from the ball (the follower) back at the camera, 2 up and 5 behind it.

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
 
-/// <summary>Jobs 8-18: a level from its start to its end, in the gameplay scene.</summary>
+/// <summary>A level from its start to its end, in the gameplay scene.</summary>
 public class Gameplay_Tests
 {
 	static UI_Manager UI { get { return Session.Find<UI_Manager> (); } }
@@ -40,7 +40,6 @@ public class Gameplay_Tests
 
 	static void Online () { typeof (UI_Manager).GetField ("HasInternetConnection", BindingFlags.NonPublic | BindingFlags.Instance).SetValue (UI, true); }
 
-	// Job 8
 	[Fact]
 	public void A_level_starts_with_its_track_a_walkthrough_at_three_speeds_and_the_play_pose ()
 	{
@@ -76,7 +75,6 @@ public class Gameplay_Tests
 		Assert.True (UI.Panel_In_Game_UI.activeSelf && UI.PopupFirstControls.activeSelf);
 	}
 
-	// Job 9
 	[Fact]
 	public void The_first_controls_lead_to_the_tips_which_show_once ()
 	{
@@ -117,7 +115,6 @@ public class Gameplay_Tests
 		Assert.Equal (1, PlayerPrefs.GetInt ("PowerUpInstructions"));
 	}
 
-	// Jobs 10 and 11
 	[Fact]
 	public void A_shot_along_the_aim_uses_one_shot_and_comes_to_rest ()
 	{
@@ -227,7 +224,6 @@ public class Gameplay_Tests
 		Assert.Equal (MaximumLevelManager.MaxTotalLevels, PlayerPrefs.GetInt ("Selected_Level"));
 	}
 
-	// Job 12
 	[Fact]
 	public void With_no_shots_left_the_level_fails_once_and_a_video_gives_three_more ()
 	{
@@ -246,7 +242,6 @@ public class Gameplay_Tests
 		Assert.Equal (5, PlayerPrefs.GetInt ("Best_Shots_1"));
 	}
 
-	// Job 13
 	[Fact]
 	public void The_time_trial_clock_starts_on_input_is_held_by_the_popup_and_tips_and_keeps_the_best_time ()
 	{
@@ -310,7 +305,6 @@ public class Gameplay_Tests
 		}
 	}
 
-	// Job 14
 	[Fact]
 	public void Pause_freezes_the_ball_resume_goes_on_and_main_menu_opens_the_level_choice ()
 	{
@@ -373,7 +367,6 @@ public class Gameplay_Tests
 		Assert.Equal (Loading_Manager.Ad_Type.Interstitial, lm.AdType);
 	}
 
-	// Job 15
 	[Fact]
 	public void Rewarded_videos_come_from_unity_first_else_admob_and_their_buttons_dim_when_none_is_ready ()
 	{
@@ -403,7 +396,6 @@ public class Gameplay_Tests
 		Assert.False (Ad.isBannerShowing || Ad.banner.IsOnScreen);
 	}
 
-	// Job 16
 	[Fact]
 	public void Picked_power_ups_start_when_the_popup_closes_and_the_laser_shows_its_bounce ()
 	{
@@ -487,7 +479,6 @@ public class Gameplay_Tests
 		Assert.False (IC.isPredctionLine || Session.Find<Powerup_Stop_Selection> ().isActive);
 	}
 
-	// Job 17
 	[Fact]
 	public void A_ball_below_the_fall_detector_goes_back_to_where_it_last_rested ()
 	{
@@ -507,7 +498,6 @@ public class Gameplay_Tests
 		Assert.False (IC.BallR.isKinematic);
 	}
 
-	// Job 18
 	[Fact]
 	public void The_replay_records_from_the_first_rest_to_the_goal_and_plays_in_a_loop ()
 	{
@@ -524,7 +514,6 @@ public class Gameplay_Tests
 		Session.Until (() => replay.replayStatus == Replay_System.Replay_Status.Playing);
 	}
 
-	// Issue 6 item 5
 	[Fact]
 	public void A_long_swipe_turns_the_aim_as_fast_either_way ()
 	{

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 19-25: occluders, booster and camera points, share, cross promo, analytics and logs, visual helpers, test keys.</summary>
+/// <summary>Occluders, booster and camera points, share, cross promo, analytics and logs, visual helpers, test keys.</summary>
 public class Helpers_Tests
 {
 	static readonly object[] Level_2 = Session.Veteran.Concat (new object[] { "Levels_Played", 1 }).ToArray ();

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 26-29: the level-editing tools, on objects made with the host's `new`.</summary>
+/// <summary>The level-editing tools, on objects made with the host's `new`.</summary>
 public class Level_Tools_Tests
 {
 	/// <summary>A piece whose first end is 4 ahead (a second one 3 aside), the lists, the builder on the main camera.</summary>

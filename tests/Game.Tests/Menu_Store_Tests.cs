@@ -5,7 +5,7 @@ using UnityEngine.Advertisements;
 using UnityEngine.Purchasing;
 using Xunit;
 
-/// <summary>Jobs 1-7: the start, the main menu with its daily reward, the store and billing.</summary>
+/// <summary>The start, the main menu with its daily reward, the store and billing.</summary>
 public class Menu_Store_Tests
 {
 	static bool On (string path) { return ((GameObject)Session.Get (path)).activeSelf; }
